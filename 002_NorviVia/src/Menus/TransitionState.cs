@@ -1,0 +1,16 @@
+#region Using Statements
+using Microsoft.Xna.Framework;
+using Microsoft.Xna.Framework.Audio;
+using Microsoft.Xna.Framework.Content;
+using Microsoft.Xna.Framework.GamerServices;
+using Microsoft.Xna.Framework.Graphics;
+using Microsoft.Xna.Framework.Input;
+using Microsoft.Xna.Framework.Media;
+#endregion
+
+namespace NorviVia.Menus {
+    /// <summary>
+    /// A delegate to transition towards something.
+    /// </summary>
+    public delegate void TransitionState(bool loop);
+}
