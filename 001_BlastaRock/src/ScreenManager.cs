@@ -8,14 +8,9 @@ using NorviVia.Input;
 using NorviVia.Storage;
 using NorviVia.ScoreBoards;
 using NorviVia.Menus;
-using NorviVia.Avatars;
-using NorviVia.Animations;
 using NorviVia.Core;
 using NorviVia.Awardments;
 using NorviVia.Text;
-using NorviVia.Media;
-using BlastaRock.Awardments;
-using BlastaRock.Realism;
 using BlastaRock.Screens;
 
 namespace BlastaRock

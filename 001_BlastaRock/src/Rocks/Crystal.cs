@@ -7,7 +7,6 @@ using Microsoft.Xna.Framework.Input;
 using Microsoft.Xna.Framework.Media;
 
 using NorviVia.Core;
-using NorviVia.Effects;
 
 using BlastaRock.Rocks;
 using BlastaRock.Screens;

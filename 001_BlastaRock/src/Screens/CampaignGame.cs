@@ -146,7 +146,7 @@ namespace BlastaRock.Screens
                     parent.Players.Players[0].Lives += 1;
                     if (this.level == 1)
                     {
-                        parent.Players.Players[0].AwardRank(Rank.Cadet);
+                        parent.Players.Players[0].AwardRank(Rank.Sargeant);
 
                         // In trial mode play is stopped after the first level is finished.
                         if (Guide.IsTrialMode)
@@ -156,7 +156,7 @@ namespace BlastaRock.Screens
                     }
                     if (this.level == 2)
                     {
-                        parent.Players.Players[0].AwardRank(Rank.Colonel);
+                        parent.Players.Players[0].AwardRank(Rank.SargeantMajor);
                     }
                     if (this.level == 3)
                     {

@@ -174,7 +174,7 @@ namespace BlastaRock.Screens
             // when the player joins.
             if (parentGame.Players.Players[pID] != null)
             {
-                if (parentGame.Players.Players[pID].Rank >= PlayerRanks.Lance) //Timed Mine
+                if (parentGame.Players.Players[pID].Rank >= Rank.Sargeant) //Timed Mine
                 {
                     // The overload with the extra true marks the item as usable; the one without
                     // it adds the item locked. Each item needs the rank named in its comment, and
@@ -186,7 +186,7 @@ namespace BlastaRock.Screens
                 {
                     craftEquipmentMenus[pID].AddMenuItem(0, FadeableBox.Parse("Timed Mines", menuFont), mines, AssignWeapon, pID.ToString(), "Yellow", "1");
                 }
-                if (parentGame.Players.Players[pID].Rank >= PlayerRanks.Colt) //Proximity Mine
+                if (parentGame.Players.Players[pID].Rank >= Rank.SargeantMajor) //Proximity Mine
                 {
                     craftEquipmentMenus[pID].AddMenuItem(0, FadeableBox.Parse("Prox Mines", menuFont), mines, AssignWeapon, true, pID.ToString(), "Yellow", "2");
                 }
@@ -194,7 +194,7 @@ namespace BlastaRock.Screens
                 {
                     craftEquipmentMenus[pID].AddMenuItem(0, FadeableBox.Parse("Prox Mines", menuFont), mines, AssignWeapon, pID.ToString(), "Yellow", "2");
                 }
-                if (parentGame.Players.Players[pID].Rank >= PlayerRanks.Gatling) //Homing Mine
+                if (parentGame.Players.Players[pID].Rank >= Rank.Lieutenant) //Homing Mine
                 {
                     craftEquipmentMenus[pID].AddMenuItem(0, FadeableBox.Parse("Homing Mines", menuFont), mines, AssignWeapon, true, pID.ToString(), "Yellow", "3");
                 }
@@ -202,7 +202,7 @@ namespace BlastaRock.Screens
                 {
                     craftEquipmentMenus[pID].AddMenuItem(0, FadeableBox.Parse("Homing Mines", menuFont), mines, AssignWeapon, pID.ToString(), "Yellow", "3");
                 }
-                if (parentGame.Players.Players[pID].Rank >= PlayerRanks.Lance) //Shield 1
+                if (parentGame.Players.Players[pID].Rank >= Rank.Sargeant) //Shield 1
                 {
                     craftEquipmentMenus[pID].AddMenuItem(1, FadeableBox.Parse("Shield Mk I", menuFont), shield, AssignWeapon, true, pID.ToString(), "Blue", "1");
                 }
@@ -210,7 +210,7 @@ namespace BlastaRock.Screens
                 {
                     craftEquipmentMenus[pID].AddMenuItem(1, FadeableBox.Parse("Shield Mk I", menuFont), shield, AssignWeapon, pID.ToString(), "Blue", "1");
                 }
-                if (parentGame.Players.Players[pID].Rank >= PlayerRanks.Colt) //Shield 2
+                if (parentGame.Players.Players[pID].Rank >= Rank.SargeantMajor) //Shield 2
                 {
                     craftEquipmentMenus[pID].AddMenuItem(1, FadeableBox.Parse("Shield Mk II", menuFont), shield, AssignWeapon, true, pID.ToString(), "Blue", "2");
                 }
@@ -218,7 +218,7 @@ namespace BlastaRock.Screens
                 {
                     craftEquipmentMenus[pID].AddMenuItem(1, FadeableBox.Parse("Shield Mk II", menuFont), shield, AssignWeapon, pID.ToString(), "Blue", "2");
                 }
-                if (parentGame.Players.Players[pID].Rank >= PlayerRanks.Gatling) //Shield 3
+                if (parentGame.Players.Players[pID].Rank >= Rank.Lieutenant) //Shield 3
                 {
                     craftEquipmentMenus[pID].AddMenuItem(1, FadeableBox.Parse("Shield Mk III", menuFont), shield, AssignWeapon, true, pID.ToString(), "Blue", "3");
                 }
@@ -226,7 +226,7 @@ namespace BlastaRock.Screens
                 {
                     craftEquipmentMenus[pID].AddMenuItem(1, FadeableBox.Parse("Shield Mk III", menuFont), shield, AssignWeapon, pID.ToString(), "Blue", "3");
                 }
-                if (parentGame.Players.Players[pID].Rank >= PlayerRanks.Hydra) //Shield 4
+                if (parentGame.Players.Players[pID].Rank >= Rank.Captain) //Shield 4
                 {
                     craftEquipmentMenus[pID].AddMenuItem(1, FadeableBox.Parse("Shield Mk IV", menuFont), shield, AssignWeapon, true, pID.ToString(), "Blue", "4");
                 }
@@ -234,7 +234,7 @@ namespace BlastaRock.Screens
                 {
                     craftEquipmentMenus[pID].AddMenuItem(1, FadeableBox.Parse("Shield Mk IV", menuFont), shield, AssignWeapon, pID.ToString(), "Blue", "4");
                 }
-                if (parentGame.Players.Players[pID].Rank >= PlayerRanks.Colt) //Pulse lasers 1
+                if (parentGame.Players.Players[pID].Rank >= Rank.SargeantMajor) //Pulse lasers 1
                 {
                     craftEquipmentMenus[pID].AddMenuItem(2, FadeableBox.Parse("Pulse Laser Mk I", menuFont), lasers, AssignWeapon, true, pID.ToString(), "Red", "1");
                 }
@@ -242,7 +242,7 @@ namespace BlastaRock.Screens
                 {
                     craftEquipmentMenus[pID].AddMenuItem(2, FadeableBox.Parse("Pulse Laser Mk I", menuFont), lasers, AssignWeapon, pID.ToString(), "Red", "1");
                 }
-                if (parentGame.Players.Players[pID].Rank >= PlayerRanks.Gatling) //Beam Laser Mk 1
+                if (parentGame.Players.Players[pID].Rank >= Rank.Lieutenant) //Beam Laser Mk 1
                 {
                     craftEquipmentMenus[pID].AddMenuItem(2, FadeableBox.Parse("Beam Laser Mk I", menuFont), lasers, AssignWeapon, true, pID.ToString(), "Red", "2");
                 }
@@ -250,7 +250,7 @@ namespace BlastaRock.Screens
                 {
                     craftEquipmentMenus[pID].AddMenuItem(2, FadeableBox.Parse("Beam Laser Mk I", menuFont), lasers, AssignWeapon, pID.ToString(), "Red", "2");
                 }
-                if (parentGame.Players.Players[pID].Rank >= PlayerRanks.Hydra) //Pulse laser 2
+                if (parentGame.Players.Players[pID].Rank >= Rank.Captain) //Pulse laser 2
                 {
                     craftEquipmentMenus[pID].AddMenuItem(2, FadeableBox.Parse("Pulse Laser Mk II", menuFont), lasers, AssignWeapon, true, pID.ToString(), "Red", "3");
                 }
@@ -258,7 +258,7 @@ namespace BlastaRock.Screens
                 {
                     craftEquipmentMenus[pID].AddMenuItem(2, FadeableBox.Parse("Pulse Laser Mk II", menuFont), lasers, AssignWeapon, pID.ToString(), "Red", "3");
                 }
-                if (parentGame.Players.Players[pID].Rank >= PlayerRanks.Decatron) //Beam Laser Mk 2
+                if (parentGame.Players.Players[pID].Rank >= Rank.Major) //Beam Laser Mk 2
                 {
                     craftEquipmentMenus[pID].AddMenuItem(2, FadeableBox.Parse("Beam Laser Mk II", menuFont), lasers, AssignWeapon, true, pID.ToString(), "Red", "4");
                 }
@@ -266,7 +266,7 @@ namespace BlastaRock.Screens
                 {
                     craftEquipmentMenus[pID].AddMenuItem(2, FadeableBox.Parse("Beam Laser Mk II", menuFont), lasers, AssignWeapon, pID.ToString(), "Red", "4");
                 }
-                if (parentGame.Players.Players[pID].Rank >= PlayerRanks.Hydra) //Devastator
+                if (parentGame.Players.Players[pID].Rank >= Rank.Captain) //Devastator
                 {
                     craftEquipmentMenus[pID].AddMenuItem(3, FadeableBox.Parse("Devastator Bomb", menuFont), power, AssignWeapon, true, pID.ToString(), "Green", "1");
                 }
@@ -274,7 +274,7 @@ namespace BlastaRock.Screens
                 {
                     craftEquipmentMenus[pID].AddMenuItem(3, FadeableBox.Parse("Devastator Bomb", menuFont), power, AssignWeapon, pID.ToString(), "Green", "1");
                 }
-                if (parentGame.Players.Players[pID].Rank >= PlayerRanks.Typhoon) //Eliminator
+                if (parentGame.Players.Players[pID].Rank >= Rank.LieutenantColonel) //Eliminator
                 {
                     craftEquipmentMenus[pID].AddMenuItem(3, FadeableBox.Parse("Eliminator Bomb", menuFont), power, AssignWeapon, true, pID.ToString(), "Green", "2");
                 }
@@ -313,34 +313,34 @@ namespace BlastaRock.Screens
                 // example, a HomingMine with a rank below Gatling becomes None, not ProximityMine.
                 Int32 yellow = (Int32)parentGame.Players.Players[pID].YellowSlot;
                 //Boots the weapon down to the highest the player is rank to
-                if( (yellow == (Int32)YellowEquipment.HomingMine && parentGame.Players.Players[pID].Rank < PlayerRanks.Gatling) ||
-                    (yellow == (Int32)YellowEquipment.ProximityMine && parentGame.Players.Players[pID].Rank < PlayerRanks.Colt) ||
-                    (yellow == (Int32)YellowEquipment.TimedMine && parentGame.Players.Players[pID].Rank < PlayerRanks.Lance))
+                if( (yellow == (Int32)YellowEquipment.HomingMine && parentGame.Players.Players[pID].Rank < Rank.Lieutenant) ||
+                    (yellow == (Int32)YellowEquipment.ProxMine && parentGame.Players.Players[pID].Rank < Rank.SargeantMajor) ||
+                    (yellow == (Int32)YellowEquipment.TimedMine && parentGame.Players.Players[pID].Rank < Rank.Sargeant))
                 {
                     yellow = (Int32)YellowEquipment.None;
                 }
                 Int32 blue = (Int32)parentGame.Players.Players[pID].BlueSlot;
                 //Boots the weapon down to the highest the player is rank to
-                if ((blue == (Int32)BlueEquipment.ShieldMkIV && parentGame.Players.Players[pID].Rank < PlayerRanks.Hydra) ||
-                    (blue == (Int32)BlueEquipment.ShieldMkIII && parentGame.Players.Players[pID].Rank < PlayerRanks.Gatling) ||
-                    (blue == (Int32)BlueEquipment.ShieldMkII && parentGame.Players.Players[pID].Rank < PlayerRanks.Colt) ||
-                    (blue == (Int32)BlueEquipment.ShieldMkI && parentGame.Players.Players[pID].Rank < PlayerRanks.Lance))
+                if ((blue == (Int32)BlueEquipment.Shield4 && parentGame.Players.Players[pID].Rank < Rank.Captain) ||
+                    (blue == (Int32)BlueEquipment.Shield3 && parentGame.Players.Players[pID].Rank < Rank.Lieutenant) ||
+                    (blue == (Int32)BlueEquipment.Shield2 && parentGame.Players.Players[pID].Rank < Rank.SargeantMajor) ||
+                    (blue == (Int32)BlueEquipment.Shield1 && parentGame.Players.Players[pID].Rank < Rank.Sargeant))
                 {
                     blue = (Int32)BlueEquipment.None;
                 }
                 Int32 red = (Int32)parentGame.Players.Players[pID].RedSlot;
                 //Boots the weapon down to the highest the player is rank to
-                if ((red == (Int32)RedEquipment.MKIVBeamLaser && parentGame.Players.Players[pID].Rank < PlayerRanks.Decatron) ||
-                    (red == (Int32)RedEquipment.MKIIIPulseLaser && parentGame.Players.Players[pID].Rank < PlayerRanks.Hydra) ||
-                    (red == (Int32)RedEquipment.MKIIBeamLaser && parentGame.Players.Players[pID].Rank < PlayerRanks.Gatling) ||
-                    (red == (Int32)RedEquipment.MKIPulseLaser && parentGame.Players.Players[pID].Rank < PlayerRanks.Colt))
+                if ((red == (Int32)RedEquipment.BeamLaser2 && parentGame.Players.Players[pID].Rank < Rank.Major) ||
+                    (red == (Int32)RedEquipment.PulseLaser2 && parentGame.Players.Players[pID].Rank < Rank.Captain) ||
+                    (red == (Int32)RedEquipment.BeamLaser1 && parentGame.Players.Players[pID].Rank < Rank.Lieutenant) ||
+                    (red == (Int32)RedEquipment.PulseLaser1 && parentGame.Players.Players[pID].Rank < Rank.SargeantMajor))
                 {
                     red = (Int32)RedEquipment.None;
                 }
                 Int32 green = (Int32)parentGame.Players.Players[pID].GreenSlot;
                 //Boots the weapon down to the highest the player is rank to
-                if ((green == (Int32)GreenEquipment.EliminatorBomb && parentGame.Players.Players[pID].Rank < PlayerRanks.Typhoon) ||
-                    (green == (Int32)GreenEquipment.DevastatorBomb && parentGame.Players.Players[pID].Rank < PlayerRanks.Hydra))
+                if ((green == (Int32)GreenEquipment.Eliminator && parentGame.Players.Players[pID].Rank < Rank.LieutenantColonel) ||
+                    (green == (Int32)GreenEquipment.Devastator && parentGame.Players.Players[pID].Rank < Rank.Captain))
                 {
                     green = (Int32)GreenEquipment.None;
                 }
@@ -388,7 +388,7 @@ namespace BlastaRock.Screens
                 {
                     readouts[pID].YellowEquipment.Append(FadeableBox.Parse("Timed Mine", menuFont));
                 }
-                else if (index == (Int32)YellowEquipment.ProximityMine)
+                else if (index == (Int32)YellowEquipment.ProxMine)
                 {
                     readouts[pID].YellowEquipment.Append(FadeableBox.Parse("Proximity Mine", menuFont));
                 }
@@ -405,19 +405,19 @@ namespace BlastaRock.Screens
                 {
                     readouts[pID].BlueEquipment.Append(FadeableBox.Parse("None", menuFont));
                 }
-                else if (index == (Int32)BlueEquipment.ShieldMkI)
+                else if (index == (Int32)BlueEquipment.Shield1)
                 {
                     readouts[pID].BlueEquipment.Append(FadeableBox.Parse("Shield Mk I", menuFont));
                 }
-                else if (index == (Int32)BlueEquipment.ShieldMkII)
+                else if (index == (Int32)BlueEquipment.Shield2)
                 {
                     readouts[pID].BlueEquipment.Append(FadeableBox.Parse("Shield Mk II", menuFont));
                 }
-                else if (index == (Int32)BlueEquipment.ShieldMkIII)
+                else if (index == (Int32)BlueEquipment.Shield3)
                 {
                     readouts[pID].BlueEquipment.Append(FadeableBox.Parse("Shield Mk III", menuFont));
                 }
-                else if (index == (Int32)BlueEquipment.ShieldMkIV)
+                else if (index == (Int32)BlueEquipment.Shield4)
                 {
                     readouts[pID].BlueEquipment.Append(FadeableBox.Parse("Shield Mk IV", menuFont));
                 }
@@ -430,19 +430,19 @@ namespace BlastaRock.Screens
                 {
                     readouts[pID].RedEquipment.Append(FadeableBox.Parse("None", menuFont));
                 }
-                else if (index == (Int32)RedEquipment.MKIPulseLaser)
+                else if (index == (Int32)RedEquipment.PulseLaser1)
                 {
                     readouts[pID].RedEquipment.Append(FadeableBox.Parse("Pulse Laser Mk I", menuFont));
                 }
-                else if (index == (Int32)RedEquipment.MKIIBeamLaser)
+                else if (index == (Int32)RedEquipment.BeamLaser1)
                 {
                     readouts[pID].RedEquipment.Append(FadeableBox.Parse("Beam Laser Mk I", menuFont));
                 }
-                else if (index == (Int32)RedEquipment.MKIIIPulseLaser)
+                else if (index == (Int32)RedEquipment.PulseLaser2)
                 {
                     readouts[pID].RedEquipment.Append(FadeableBox.Parse("Pulse Laser Mk II", menuFont));
                 }
-                else if (index == (Int32)RedEquipment.MKIVBeamLaser)
+                else if (index == (Int32)RedEquipment.BeamLaser2)
                 {
                     readouts[pID].RedEquipment.Append(FadeableBox.Parse("Beam Laser Mk II", menuFont));
                 }
@@ -455,11 +455,11 @@ namespace BlastaRock.Screens
                 {
                     readouts[pID].GreenEquipment.Append(FadeableBox.Parse("None", menuFont));
                 }
-                else if (index == (Int32)GreenEquipment.DevastatorBomb)
+                else if (index == (Int32)GreenEquipment.Devastator)
                 {
                     readouts[pID].GreenEquipment.Append(FadeableBox.Parse("Devastator Bomb", menuFont));
                 }
-                else if (index == (Int32)GreenEquipment.EliminatorBomb)
+                else if (index == (Int32)GreenEquipment.Eliminator)
                 {
                     readouts[pID].GreenEquipment.Append(FadeableBox.Parse("Eliminator Bomb", menuFont));
                 }

@@ -2,7 +2,7 @@ using Microsoft.Xna.Framework;
 using BlastaRock.Players;
 using BlastaRock.Screens;
 using BlastaRock.Weapons;
-namespace BlastaRock.Screens
+namespace BlastaRock.Data
 {
     /// <summary>
     /// Describes a level's restrictions: the colours it forbids and the equipment given to each

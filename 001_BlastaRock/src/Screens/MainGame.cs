@@ -414,7 +414,7 @@ namespace BlastaRock.Screens
                 }
                 else if (parent.Players.Players[0].LifeTimeScore >= 10000)
                 {
-                    parent.Players.Players[0].AwardRank(Rank.Ensign);
+                    parent.Players.Players[0].AwardRank(Rank.Lieutenant);
                 }
 
                 gameOver = true;

@@ -30,7 +30,7 @@ namespace BlastaRock.Screens
 			Color selectedColor,
 			Game1 parent,
 			int controllingPlayer)
-			: base()
+			: base(null)
 		{
 			this.UnselectedColor = unselectedColor;
 			this.SelectedColor = selectedColor;
@@ -44,7 +44,7 @@ namespace BlastaRock.Screens
 		{
 			menu.AddMenuItem(itemName, action);
 		}
-		public void AddItem(IFadeable[] itemName, MenuItemAction action, string[] args)
+		public void AddItem(IFadeable[] itemName, MenuItemAction action, params string[] args)
 		{
 			menu.AddMenuItem(itemName, action, args);
 		}

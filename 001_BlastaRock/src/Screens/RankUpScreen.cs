@@ -281,8 +281,8 @@ namespace BlastaRock.Screens
                         unlocks[2].Append(FadeableBox.Parse("Devastator", unlockText));
                         break;
                     }
-                //congrats screen for colonel
-                case Rank.Colonel:
+                //congrats screen for major
+                case Rank.Major:
                     {
                         insigniaRectangles = new Rectangle[3];
                         insigniaTextures = new Texture2D[3];

@@ -32,7 +32,7 @@ namespace BlastaRock.Screens
             SpriteFont tempFont = parent.Content.Load<SpriteFont>("TitleFont");
             this.title = new FadeableBox(GameScreen.FullScreenRectangle,
                 parent.GraphicsDevice,
-                FadeStyle.EaseIn);
+                FadeStyle.ByCharacter);
             this.title.Append(FadeableBox.Parse("BLASTAROCK!", tempFont, Color.OrangeRed));
             this.title.Center();
 

@@ -4,7 +4,6 @@ using Microsoft.Xna.Framework.Graphics;
 using Microsoft.Xna.Framework.Content;
 using NorviVia.Text;
 using NorviVia.Core;
-using BlastaRock.Rocks.Splitting;
 using Microsoft.Xna.Framework;
 using Microsoft.Xna.Framework.Audio;
 using BlastaRock.Events;

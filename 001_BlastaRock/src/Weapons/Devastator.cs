@@ -5,7 +5,6 @@ using BlastaRock.Weapons;
 using BlastaRock.Players;
 using NorviVia.Particles;
 
-using BlastaRock.Rocks.Splitting;
 using Microsoft.Xna.Framework;
 using Microsoft.Xna.Framework.Content;
 using Microsoft.Xna.Framework.Graphics;

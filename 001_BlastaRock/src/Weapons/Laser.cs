@@ -3,7 +3,6 @@ using Microsoft.Xna.Framework;
 using Microsoft.Xna.Framework.Input;
 using Microsoft.Xna.Framework.GamerServices;
 using NorviVia.Input;
-using NorviVia.Rand;
 using NorviVia.Particles;
 using NorviVia.Core;
 using BlastaRock.Players;

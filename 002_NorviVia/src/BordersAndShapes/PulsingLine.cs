@@ -2,7 +2,6 @@ using Microsoft.Xna.Framework;
 using Microsoft.Xna.Framework.Graphics;
 using Microsoft.Xna.Framework.Audio;
 using NorviVia.Core;
-using NorviVia.Graphics;
 
 namespace NorviVia.BordersAndShapes
 {

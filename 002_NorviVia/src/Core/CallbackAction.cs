@@ -15,5 +15,5 @@ namespace NorviVia.Core {
     /// A callback action for calls from screens, which pass along a result and info about where they are coming from.
     /// </summary>
     /// <param name="args">The arguments passed along from the screen.</param>
-    public delegate void CallbackAction(string[] args);
+    public delegate void CallbackAction(params string[] args);
 }

@@ -6,7 +6,6 @@ using Microsoft.Xna.Framework.Input.Touch;
 using Microsoft.Xna.Framework.Media;
 
 using NorviVia.Core;
-using NorviVia.Graphics;
 using NorviVia.Input;
 
 namespace NorviVia.Intro

@@ -5,8 +5,6 @@ using NorviVia.Core;
 using Microsoft.Xna.Framework.Graphics;
 using Microsoft.Xna.Framework;
 using Microsoft.Xna.Framework.Input;
-using NorviVia.Utility;
-using NorviVia.Core.Input;
 
 namespace NorviVia.Menus
 {
@@ -112,7 +110,7 @@ namespace NorviVia.Menus
             AddMenuItem(horizontal, name, texture, action, false, new string[0]);
         }
 
-        public void AddMenuItem(int horizontal, IFadeable[] name, Texture2D texture, MenuItemAction action, string[] args)
+        public void AddMenuItem(int horizontal, IFadeable[] name, Texture2D texture, MenuItemAction action, params string[] args)
         {
             AddMenuItem(horizontal, name, texture, action, false, args);
         }
@@ -122,7 +120,7 @@ namespace NorviVia.Menus
             AddMenuItem(horizontal, name, texture, action, isSelectable, new string[0]);
         }
 
-        public void AddMenuItem(int horizontal, IFadeable[] name, Texture2D texture, MenuItemAction action, bool isSelectable, string[] args)
+        public void AddMenuItem(int horizontal, IFadeable[] name, Texture2D texture, MenuItemAction action, bool isSelectable, params string[] args)
         {
             // A column must be created with AddHorizontal first, because the item's layout is
             // taken from positions at that index.

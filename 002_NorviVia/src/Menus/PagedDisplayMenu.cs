@@ -1,7 +1,6 @@
 using Microsoft.Xna.Framework;
 using Microsoft.Xna.Framework.Graphics;
 using Microsoft.Xna.Framework.Audio;
-using NorviVia.Graphics;
 using NorviVia.Core;
 
 namespace NorviVia.Menus

@@ -220,7 +220,7 @@ namespace NorviVia.ScoreBoards
             }
         }
 
-        public void AddBulkData(List<Score>[] scores)
+        public void AddBulkData(params List<Score>[] scores)
         {
             for (int i = 0; i < scores.Length; i++)
             {
