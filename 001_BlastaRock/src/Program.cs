@@ -10,6 +10,8 @@ namespace BlastaRock
         {
             using (Game1 game = new Game1())
             {
+                // The controllers' stand-in: two virtual pads played from the keyboard.
+                game.Components.Add(new Stubs.VirtualPads(game));
                 game.Run();
             }
         }
