@@ -107,9 +107,9 @@ namespace BlastaRock.Screens
 
             voiceQueue.Add(this.stageIntro);
 
-            // The "Save" callback runs each time a stage starts, so a saved game always resumes at
+            // The "Save: true" callback runs each time a stage starts, so a saved game always resumes at
             // the start of a stage.
-            this.callbackAction("Save");
+            this.callbackAction("Save: true");
             this.gameOver = false;
             this.parent.Players.Players[0].HUD.UpdateAll(this.parent.Players.Players[0]);
 

@@ -122,11 +122,12 @@ namespace NorviVia.ScoreBoards
         {
             if (connectionManager != null)
             {
+                // Finds or creates the session when there is none, and keeps it running.
+                connectionManager.Update(input);
                 if (connectionManager.CurrentNetworkSession != null)
                 {
                     if (!connectionManager.CurrentNetworkSession.IsDisposed)
                     {
-                        connectionManager.Update(input);
                         ShareScores();
                     }
                 }

@@ -1,0 +1,96 @@
+using System;
+using System.Collections.Generic;
+using System.IO;
+using System.Reflection;
+using BlastaRock;
+using Microsoft.Xna.Framework;
+using Microsoft.Xna.Framework.Input;
+using NorviVia.Core;
+using Stubs;
+
+namespace BlastaRock.Tests
+{
+    /// <summary>
+    /// The game as Program.Main joins it, with the controller stand-in's pads set from code:
+    /// one Game1 at a time, run frame by frame on the test's thread.
+    /// </summary>
+    public sealed class Harness : IDisposable
+    {
+        public readonly Game1 Game;
+        public readonly VirtualPads Pads;
+        public readonly string SaveFolder;
+
+        public Harness(string saveFolder = null)
+        {
+            SaveFolder = saveFolder ?? Directory.CreateTempSubdirectory("blastarock").FullName;
+            Environment.SetEnvironmentVariable("XNA_STORAGE_ROOT", SaveFolder);
+            Game = new Game1();
+            Pads = new VirtualPads(Game);
+            Game.IsFixedTimeStep = false;
+            Game.RunOneFrame();
+        }
+
+        public void Frames(int count)
+        {
+            for (int i = 0; i < count; i++) Game.Tick();
+        }
+
+        /// <summary>Holds a button for two frames, then lets it go for two.</summary>
+        public void Press(Buttons button, int pad = 0)
+        {
+            Pads.SetButton(pad, button, true);
+            Frames(2);
+            Pads.SetButton(pad, button, false);
+            Frames(2);
+        }
+
+        /// <summary>From a new game to the main menu: skip the intro screens, then join with [START].</summary>
+        public void ToMainMenu()
+        {
+            for (int i = 0; i < 100 && Field<object>(Game, "intro") != null; i++) Press(Buttons.Start);
+            Frames(5);
+        }
+
+        /// <summary>Moves the menu selection down the given number of items, then presses [A].</summary>
+        public void Pick(int item)
+        {
+            for (int i = 0; i < item; i++)
+            {
+                Pads.SetStick(0, false, new Vector2(0, -1));
+                Frames(2);
+                Pads.SetStick(0, false, Vector2.Zero);
+                Frames(2);
+            }
+            Press(Buttons.A);
+        }
+
+        public List<GameScreen> Screens { get { return Field<List<GameScreen>>(Field<object>(Game, "screenManager"), "activeScreens"); } }
+        public GameScreen Top { get { return Screens[Screens.Count - 1]; } }
+        public Players.Player Player(int i) { return Game.Players.Players[i]; }
+
+        public static T Field<T>(object target, string name)
+        {
+            for (Type type = target.GetType(); type != null; type = type.BaseType)
+            {
+                FieldInfo field = type.GetField(name, BindingFlags.Instance | BindingFlags.NonPublic | BindingFlags.Public);
+                if (field != null) return (T)field.GetValue(target);
+            }
+            throw new MissingFieldException(target.GetType().Name, name);
+        }
+
+        public static void SetField(object target, string name, object value)
+        {
+            for (Type type = target.GetType(); type != null; type = type.BaseType)
+            {
+                FieldInfo field = type.GetField(name, BindingFlags.Instance | BindingFlags.NonPublic | BindingFlags.Public);
+                if (field != null) { field.SetValue(target, value); return; }
+            }
+            throw new MissingFieldException(target.GetType().Name, name);
+        }
+
+        public void Dispose()
+        {
+            Game.Dispose();
+        }
+    }
+}
