@@ -64,6 +64,15 @@ namespace BlastaRock.Tests
             Press(Buttons.A);
         }
 
+        /// <summary>The names of the actions of the items of the menu screen on top.</summary>
+        public List<string> MenuActions()
+        {
+            var names = new List<string>();
+            foreach (NorviVia.Menus.MenuItem item in Field<System.Collections.IEnumerable>(Field<object>(Top, "menu"), "items"))
+                names.Add(item.Action.Method.Name);
+            return names;
+        }
+
         public List<GameScreen> Screens { get { return Field<List<GameScreen>>(Field<object>(Game, "screenManager"), "activeScreens"); } }
         public GameScreen Top { get { return Screens[Screens.Count - 1]; } }
         public Players.Player Player(int i) { return Game.Players.Players[i]; }
