@@ -115,5 +115,112 @@ namespace BlastaRock.Tests
                 Assert.Equal(Rank.Sargeant, storage.Data.KnownPlayers.Single(p => p.GamerTag == "Player 1").Rank);
             }
         }
+    
+        [Fact]
+        public void Job10_SurvivalSetupEquipsByRankAndStartsWhenBothAreReady()
+        {
+            using (var h = new Harness())
+            {
+                h.ToMainMenu();
+                h.Player(0).AwardRank(Rank.Sargeant);
+                h.Pick(1);
+                var setup = Assert.IsType<EquipmentMenu>(h.Top);
+                h.Press(Buttons.A);
+                Assert.Equal(YellowEquipment.TimedMine, h.Player(0).YellowSlot);
+                var readout = Harness.Field<PlayerEquipmentReadout[]>(setup, "readouts")[0];
+                Assert.Equal("Timed Mine", readout.YellowEquipment.Lines[0].ToString().Trim());
+                for (int i = 0; i < 2; i++)
+                {
+                    h.Pads.SetStick(0, false, new Microsoft.Xna.Framework.Vector2(1, 0));
+                    h.Frames(2);
+                    h.Pads.SetStick(0, false, Microsoft.Xna.Framework.Vector2.Zero);
+                    h.Frames(2);
+                }
+                h.Press(Buttons.A);
+                Assert.Equal(RedEquipment.None, h.Player(0).RedSlot);
+                h.Press(Buttons.A, 1);
+                Assert.NotNull(h.Player(1));
+                h.Press(Buttons.Start);
+                h.Press(Buttons.B);
+                h.Press(Buttons.Start);
+                Assert.IsType<EquipmentMenu>(h.Top);
+                h.Press(Buttons.Start, 1);
+                Assert.IsType<Survival>(h.Top);
+            }
+        }
+
+        [Fact]
+        public void Job11_SurvivalSpawnsRocksEndsWhenAllAreOutAndRecordsBothBoards()
+        {
+            using (var h = new Harness())
+            {
+                h.ToMainMenu();
+                h.Pick(1);
+                h.Press(Buttons.Start);
+                var game = Assert.IsType<Survival>(h.Top);
+                Assert.Equal(10, h.Player(0).Lives);
+                int rocks = h.Game.Rocks.RockCount;
+                h.Frames(200);
+                Assert.True(h.Game.Rocks.RockCount > rocks);
+                h.Player(0).IncrementScore(50);
+                h.Player(0).Lives = -1;
+                h.Frames(2);
+                Assert.True(Harness.Field<bool>(game, "gameOver"));
+                Assert.Equal(50, h.Game.Scores.ScoreBoards[0]["Player 1"].ScoreValue);
+                Assert.True(h.Game.Scores.ScoreBoards[1]["Player 1"].ScoreValue > 0);
+                h.Press(Buttons.A);
+                Assert.IsType<TrialError>(h.Top);
+                Assert.IsType<Menu>(h.Screens[0]);
+                Assert.True(File.Exists(Path.Combine(h.SaveFolder, "BlastaRock", "BlastaRock")));
+            }
+        }
+
+        [Fact]
+        public void Job12_PlayMovesFiresAndBreaksRocks()
+        {
+            using (var h = new Harness())
+            {
+                h.ToMainMenu();
+                h.Pick(1);
+                h.Press(Buttons.Start);
+                Player player = h.Player(0);
+                var start = player.Position;
+                h.Pads.SetStick(0, false, new Microsoft.Xna.Framework.Vector2(1, 0));
+                h.Frames(10);
+                h.Pads.SetStick(0, false, Microsoft.Xna.Framework.Vector2.Zero);
+                Assert.True(player.Position.X > start.X);
+                h.Game.Rocks.Clear();
+                h.Game.Rocks.NewRock(null, player.Position + new Microsoft.Xna.Framework.Vector2(200, 0), Microsoft.Xna.Framework.Vector2.Zero);
+                h.Pads.SetStick(0, true, new Microsoft.Xna.Framework.Vector2(1, 0));
+                for (int i = 0; i < 300 && player.Score == 0; i++) h.Frames(1);
+                h.Pads.SetStick(0, true, Microsoft.Xna.Framework.Vector2.Zero);
+                Assert.True(player.Score > 0);
+            }
+        }
+
+        [Fact]
+        public void Job13_PauseResumesShowsHelpAndExits()
+        {
+            using (var h = new Harness())
+            {
+                h.ToMainMenu();
+                h.Pick(1);
+                h.Press(Buttons.Start);
+                Assert.IsType<Survival>(h.Top);
+                h.Press(Buttons.Start);
+                Assert.Equal(new[] { "Unpause", "ShowHelp", "ShowMainMenu" }, h.MenuActions());
+                h.Pick(1);
+                Assert.IsType<HelpScreen>(h.Top);
+                h.Press(Buttons.B);
+                Assert.IsType<Menu>(h.Top);
+                h.Pick(-1);
+                Assert.IsType<Survival>(h.Top);
+                h.Press(Buttons.Start);
+                h.Pick(2);
+                Assert.IsType<Menu>(h.Screens[0]);
+                Assert.Equal(2, h.Screens.Count);
+                Assert.IsType<TrialError>(h.Top);
+            }
+        }
     }
 }

@@ -51,12 +51,12 @@ namespace BlastaRock.Tests
             Frames(5);
         }
 
-        /// <summary>Moves the menu selection down the given number of items, then presses [A].</summary>
-        public void Pick(int item)
+        /// <summary>Moves the menu selection down (or up, when negative) that many items, then presses [A].</summary>
+        public void Pick(int moves)
         {
-            for (int i = 0; i < item; i++)
+            for (int i = 0; i < Math.Abs(moves); i++)
             {
-                Pads.SetStick(0, false, new Vector2(0, -1));
+                Pads.SetStick(0, false, new Vector2(0, -Math.Sign(moves)));
                 Frames(2);
                 Pads.SetStick(0, false, Vector2.Zero);
                 Frames(2);
