@@ -88,7 +88,7 @@ namespace BlastaRock.Tests
                 h.Pick(0);
                 Assert.Equal(new[] { "LaunchCampaignGame", "LaunchTutorial", "ChangeTutorialAdvice", "ShowMainMenu" }, h.MenuActions());
                 h.Pick(2);
-                Assert.False(Harness.Field<bool>(Harness.Field<object>(h.Game, "screenManager"), "tutorialAdvice"));
+                Assert.False(Harness.Field<bool>(h.ScreenManager, "tutorialAdvice"));
                 h.Pick(3);
                 Assert.IsType<Menu>(h.Top);
                 Assert.Single(h.Screens);
@@ -220,6 +220,167 @@ namespace BlastaRock.Tests
                 Assert.IsType<Menu>(h.Screens[0]);
                 Assert.Equal(2, h.Screens.Count);
                 Assert.IsType<TrialError>(h.Top);
+            }
+        }
+    
+        static int VoicesQueued(GameScreen game) { return Harness.Field<System.Collections.IList>(game, "voiceQueue").Count; }
+
+        [Fact]
+        public void Job06_TutorialSpeaksWithAdviceOnlyAndEndsWhenTheRocksAreGone()
+        {
+            using (var h = new Harness())
+            {
+                h.ToMainMenu();
+                h.Pick(0);
+                h.Pick(1);
+                var tutorial = Assert.IsType<Tutorial>(h.Top);
+                Assert.Equal(10, h.Game.Rocks.RockCount);
+                Assert.Equal(1, VoicesQueued(tutorial));
+                h.Press(Buttons.A);
+                h.Frames(3);
+                Assert.Equal(0, VoicesQueued(tutorial));
+                h.Player(0).DealDamage(1);
+                Assert.Equal(1, VoicesQueued(tutorial));
+                h.Press(Buttons.A);
+                h.Player(0).Lives = -1;
+                h.Frames(3);
+                Assert.Equal(10, h.Player(0).Lives);
+                h.Game.Rocks.Clear();
+                for (int i = 0; i < 100 && !Harness.Field<bool>(tutorial, "gameOver"); i++) h.Press(Buttons.A);
+                Assert.True(Harness.Field<bool>(tutorial, "gameOver"));
+
+                h.MainMenu();
+                h.Pick(0);
+                h.Pick(2);
+                h.Pick(1);
+                tutorial = Assert.IsType<Tutorial>(h.Top);
+                Assert.Equal(0, VoicesQueued(tutorial));
+                h.Player(0).DealDamage(1);
+                Assert.Equal(0, VoicesQueued(tutorial));
+            }
+        }
+
+        [Fact]
+        public void Job07_CampaignAdvancesStagesSavesAtEachStartAndStopsTheTrialAfterLevelOne()
+        {
+            using (var h = new Harness())
+            {
+                h.ToMainMenu();
+                h.Pick(0);
+                h.Pick(0);
+                var campaign = Assert.IsType<CampaignGame>(h.Top);
+                Assert.Equal(0, Harness.Field<int>(campaign, "stage"));
+                int lives = h.Player(0).Lives;
+                h.Game.Rocks.Clear();
+                h.Frames(3);
+                Assert.Equal(1, Harness.Field<int>(campaign, "stage"));
+                Assert.Equal(lives + 1, h.Player(0).Lives);
+                h.Press(Buttons.A);
+                Assert.True(h.Game.Rocks.RockCount > 0);
+                var storage = new StorageManager<SaveData>("BlastaRock");
+                for (int i = 0; i < 3; i++) storage.Update();
+                var saved = storage.Data.KnownPlayers.Single().CampaignData;
+                Assert.True(saved.HasCampaignGame);
+                Assert.Equal(1, saved.Stage);
+
+                Harness.SetField(campaign, "stage", 3);
+                h.Game.Rocks.Clear();
+                h.Frames(3);
+                Assert.Equal(1, Harness.Field<int>(campaign, "level"));
+                Assert.Equal(Rank.Sargeant, h.Player(0).Rank);
+                Assert.Contains(h.Screens, s => s is TrialError);
+            }
+        }
+
+        [Fact]
+        public void Job08_NewCampaignOverASaveAsksAndDoesWhatThePickedButtonSays()
+        {
+            var showBox = Microsoft.Xna.Framework.GamerServices.Guide.ShowBox;
+            try
+            {
+                using (var h = new Harness())
+                {
+                    h.ToMainMenu();
+                    CampaignData data = h.Player(0).CampaignData;
+                    data.HasCampaignGame = true;
+                    data.Level = 2;
+                    Harness.SetField(h.Player(0), "campaignData", data);
+                    foreach (int? button in new int?[] { 2, null, 1, 0 })
+                    {
+                        string asked = null;
+                        Microsoft.Xna.Framework.GamerServices.Guide.ShowBox = (title, text, buttons, focus) => { asked = title; return button; };
+                        h.MainMenu();
+                        h.Pick(0);
+                        h.Pick(0);
+                        h.Frames(20);
+                        Assert.Equal("Overwrite Save Game?", asked);
+                        if (button == 2 || button == null) Assert.Contains("LaunchCampaignGame", h.MenuActions());
+                        else Assert.Equal(button == 1 ? 2 : 0, Harness.Field<int>(Assert.IsType<CampaignGame>(h.Top), "level"));
+                    }
+                }
+            }
+            finally { Microsoft.Xna.Framework.GamerServices.Guide.ShowBox = showBox; }
+        }
+
+        [Fact]
+        public void Job09_ACampaignLeftByClosingTheWindowResumesAtItsStage()
+        {
+            string folder;
+            using (var h = new Harness())
+            {
+                folder = h.SaveFolder;
+                h.ToMainMenu();
+                h.Pick(0);
+                h.Pick(0);
+                h.Game.Rocks.Clear();
+                h.Frames(3);
+                h.Press(Buttons.A);
+                h.Frames(3);
+            }
+            using (var h = new Harness(folder))
+            {
+                h.ToMainMenu();
+                h.Pick(0);
+                Assert.Contains("LoadCampaignGame", h.MenuActions());
+                h.Pick(2);
+                var campaign = Assert.IsType<CampaignGame>(h.Top);
+                Assert.Equal(0, Harness.Field<int>(campaign, "level"));
+                Assert.Equal(1, Harness.Field<int>(campaign, "stage"));
+                Assert.Equal(11, h.Player(0).Lives);
+            }
+        }
+
+        [Fact]
+        public void Job14_RankUpShowsThePromotionUntilClosed()
+        {
+            using (var h = new Harness())
+            {
+                h.ToMainMenu();
+                h.Pick(1);
+                h.Press(Buttons.Start);
+                h.Player(0).AwardRank(Rank.Corporal);
+                Assert.IsType<RankUpScreen>(h.Top);
+                h.Press(Buttons.A);
+                Assert.IsType<Survival>(h.Top);
+            }
+        }
+
+        [Fact]
+        public void Job15_AnAwardShowsItsNameAndTheListMarksIt()
+        {
+            using (var h = new Harness())
+            {
+                h.ToMainMenu();
+                h.Player(0).Awards[3].Award();
+                object screens = h.ScreenManager;
+                var queue = Harness.Field<System.Collections.IList>(screens, "awardmentQueue");
+                Assert.Single(queue);
+                h.Pick(3);
+                Assert.IsType<NorviVia.Awardments.AwardmentScreen>(h.Top);
+                h.Frames(300);
+                Assert.Empty(queue);
+                h.Press(Buttons.B);
+                Assert.IsType<Menu>(h.Screens[0]);
             }
         }
     }

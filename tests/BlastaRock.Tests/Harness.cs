@@ -73,7 +73,16 @@ namespace BlastaRock.Tests
             return names;
         }
 
-        public List<GameScreen> Screens { get { return Field<List<GameScreen>>(Field<object>(Game, "screenManager"), "activeScreens"); } }
+        public ScreenManager ScreenManager { get { return Field<ScreenManager>(Game, "screenManager"); } }
+
+        /// <summary>Back to a fresh main menu, without the trial notice.</summary>
+        public void MainMenu()
+        {
+            ScreenManager.ShowMenu(new[] { "NoTrial" });
+            Frames(2);
+        }
+
+        public List<GameScreen> Screens { get { return Field<List<GameScreen>>(ScreenManager, "activeScreens"); } }
         public GameScreen Top { get { return Screens[Screens.Count - 1]; } }
         public Players.Player Player(int i) { return Game.Players.Players[i]; }
 

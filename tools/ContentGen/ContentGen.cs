@@ -46,6 +46,14 @@ namespace ContentGen
                         assets.Add((ruleTypes[i] ?? m.Groups["type"].Value, name));
                     }
                 }
+                // Data/Stage builds its voice names from the level and the stage, each 0 to 3
+                // (CampaignGame.EndGame), counted from 1.
+                foreach (Match m in Regex.Matches(code, @"Load<(\w+)>\s*\(""([^""]+)"" \+ \(level \+ 1\) \+ ""(\w+)"" \+ \(stage \+ 1\) \+ ""(\w+)""\)"))
+                {
+                    for (int level = 1; level <= 4; level++)
+                        for (int stage = 1; stage <= 4; stage++)
+                            assets.Add((m.Groups[1].Value, m.Groups[2].Value.Replace(@"\\", @"\") + level + m.Groups[3].Value + stage + m.Groups[4].Value));
+                }
             }
             return assets;
         }
