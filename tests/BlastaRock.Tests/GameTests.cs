@@ -383,5 +383,153 @@ namespace BlastaRock.Tests
                 Assert.IsType<Menu>(h.Screens[0]);
             }
         }
+    
+        [Fact]
+        public void Job16_ScoreBoardsKeepTheBestScoreAndPageWithTheShoulders()
+        {
+            using (var h = new Harness())
+            {
+                h.ToMainMenu();
+                h.Player(0).IncrementScore(50);
+                h.Game.Scores.AddScore(0, h.Player(0));
+                h.Player(0).Reset();
+                h.Player(0).IncrementScore(30);
+                h.Game.Scores.AddScore(0, h.Player(0));
+                Assert.Equal(50, h.Game.Scores.ScoreBoards[0]["Player 1"].ScoreValue);
+                h.Pick(2);
+                var screen = Assert.IsType<NorviVia.ScoreBoards.ScoreBoardScreen>(h.Top);
+                h.Press(Buttons.RightShoulder);
+                Assert.Equal(1, Harness.Field<int>(h.Game.Scores, "currentBoard"));
+                h.Press(Buttons.LeftShoulder);
+                h.Press(Buttons.LeftShoulder);
+                Assert.Equal(3, Harness.Field<int>(h.Game.Scores, "currentBoard"));
+                bool local = Harness.Field<bool>(screen, "isLocal");
+                h.Press(Buttons.X);
+                Assert.NotEqual(local, Harness.Field<bool>(screen, "isLocal"));
+                h.Press(Buttons.B);
+                Assert.IsType<Menu>(h.Screens[0]);
+            }
+        }
+
+        [Fact]
+        public void Job17And18_HelpAndCreditsShowAndGoBack()
+        {
+            using (var h = new Harness())
+            {
+                h.ToMainMenu();
+                h.Pick(4);
+                Assert.IsType<HelpScreen>(h.Top);
+                h.Press(Buttons.B);
+                h.MainMenu();
+                h.Pick(5);
+                var credits = Assert.IsType<CreditsScreen>(h.Top);
+                h.Pads.SetStick(0, false, new Microsoft.Xna.Framework.Vector2(0, -1));
+                h.Frames(2);
+                h.Pads.SetStick(0, false, Microsoft.Xna.Framework.Vector2.Zero);
+                Assert.Equal(1, Harness.Field<NorviVia.Menus.PagedDisplayMenu>(credits, "credits").CurrentPage);
+                h.Press(Buttons.B);
+                Assert.IsType<Menu>(h.Screens[0]);
+            }
+        }
+
+        [Fact]
+        public void Job20_ALostControllerAsksToReconnectUntilAPadTakesTheSlot()
+        {
+            using (var h = new Harness())
+            {
+                h.ToMainMenu();
+                h.Pads.Detach(0);
+                h.Frames(3);
+                Assert.Equal(0, Harness.Field<int>(h.Game, "controllerDisconnected"));
+                h.Pads.Attach(0);
+                h.Frames(2);
+                h.Press(Buttons.Start);
+                h.Frames(2);
+                Assert.Equal(-1, Harness.Field<int>(h.Game, "controllerDisconnected"));
+                Assert.True(h.Game.Input.PlayerControllers[0].IsConnected);
+            }
+        }
+
+        [Fact]
+        public void Job21_MenusAndGamesPlayTheirTracks()
+        {
+            using (var h = new Harness())
+            {
+                h.ToMainMenu();
+                Assert.Equal("Breakdown", Harness.Field<string>(h.Game.Music, "currentTrack"));
+                Assert.Equal(MediaState.Playing, MediaPlayer.State);
+                h.Pick(1);
+                h.Press(Buttons.Start);
+                Assert.Equal("Space Fighter Loop", Harness.Field<string>(h.Game.Music, "currentTrack"));
+            }
+        }
+
+        [Fact]
+        public void Job22_BoughtGamesShareScoresThroughASessionAndTrialsMakeNone()
+        {
+            using (var h = new Harness())
+            {
+                h.ToMainMenu();
+                var other = new NorviVia.ScoreBoards.ScoreBoardManager(h.Game, h.Game.Content.Load<Microsoft.Xna.Framework.Graphics.SpriteFont>("MenuFont"),
+                    new[] { "A", "B", "C", "D" }, null, new System.Collections.Generic.List<int>(), new System.Collections.Generic.List<int>(), "BlastaRock", null);
+                other.AddBulkData(new System.Collections.Generic.List<NorviVia.ScoreBoards.Score> { new NorviVia.ScoreBoards.Score { GamerTag = "Far Away", ScoreValue = 70, SharingEnabled = true } });
+                h.Player(0).IncrementScore(50);
+                h.Game.Scores.AddScore(0, h.Player(0));
+                h.Frames(3);
+                other.Update(h.Game.Input);
+                Assert.Null(Harness.Field<NorviVia.ScoreBoards.ConnectionManager>(h.Game.Scores, "connectionManager").CurrentNetworkSession);
+                try
+                {
+                    Microsoft.Xna.Framework.GamerServices.Guide.IsBoughtForTest = true;
+                    for (int i = 0; i < 3; i++)
+                    {
+                        h.Frames(1);
+                        other.Update(h.Game.Input);
+                    }
+                    Assert.Equal(70, h.Game.Scores.ScoreBoards[0]["Far Away"].ScoreValue);
+                    Assert.Equal(50, other.ScoreBoards[0]["Player 1"].ScoreValue);
+                }
+                finally
+                {
+                    Microsoft.Xna.Framework.GamerServices.Guide.IsBoughtForTest = false;
+                    Harness.Field<NorviVia.ScoreBoards.ConnectionManager>(h.Game.Scores, "connectionManager").CurrentNetworkSession?.Dispose();
+                    Harness.Field<NorviVia.ScoreBoards.ConnectionManager>(other, "connectionManager").CurrentNetworkSession?.Dispose();
+                }
+            }
+        }
+
+        [Fact]
+        public void Job23_MessageScreenRunsThePressedButtonsActionAndBordersDraw()
+        {
+            using (var h = new Harness())
+            {
+                h.ToMainMenu();
+                string[] got = null;
+                var actions = new System.Collections.Generic.Dictionary<Buttons, ActionAndArguments>
+                {
+                    { Buttons.B, new ActionAndArguments { Action = args => got = args, Arguments = new[] { "Back" } } },
+                };
+                var message = new MessageScreen(h.Game, actions, "Really?", 0);
+                h.Pads.SetButton(0, Buttons.B, true);
+                h.Frames(1);
+                message.Update(h.Game.Input);
+                h.Pads.SetButton(0, Buttons.B, false);
+                Assert.Equal(new[] { "Back" }, got);
+
+                new NorviVia.BordersAndShapes.BorderTexturePack(h.Game.Content);
+                var target = new Microsoft.Xna.Framework.Graphics.RenderTarget2D(h.Game.GraphicsDevice, 64, 64);
+                h.Game.GraphicsDevice.SetRenderTarget(target);
+                h.Game.GraphicsDevice.Clear(Microsoft.Xna.Framework.Color.Black);
+                var batch = new Microsoft.Xna.Framework.Graphics.SpriteBatch(h.Game.GraphicsDevice);
+                batch.Begin();
+                new NorviVia.BordersAndShapes.FullBorder(new Microsoft.Xna.Framework.Rectangle(0, 0, 64, 64), 8, Microsoft.Xna.Framework.Color.Red).Draw(batch);
+                batch.End();
+                h.Game.GraphicsDevice.SetRenderTarget(null);
+                var pixels = new Microsoft.Xna.Framework.Color[64 * 64];
+                target.GetData(pixels);
+                Assert.Equal(Microsoft.Xna.Framework.Color.Red, pixels[32]);
+                Assert.Equal(Microsoft.Xna.Framework.Color.Black, pixels[32 * 64 + 32]);
+            }
+        }
     }
 }

@@ -30,9 +30,16 @@ namespace BlastaRock.Tests
             Game.RunOneFrame();
         }
 
+        /// <summary>Runs frames as Game.Run's loop does: SDL's events (pads added or removed), then a tick.</summary>
         public void Frames(int count)
         {
-            for (int i = 0; i < count; i++) Game.Tick();
+            object platform = typeof(Microsoft.Xna.Framework.Game).GetField("Platform", BindingFlags.Instance | BindingFlags.NonPublic).GetValue(Game);
+            MethodInfo pumpEvents = platform.GetType().GetMethod("SdlRunLoop", BindingFlags.Instance | BindingFlags.NonPublic);
+            for (int i = 0; i < count; i++)
+            {
+                pumpEvents.Invoke(platform, null);
+                Game.Tick();
+            }
         }
 
         /// <summary>Holds a button for two frames, then lets it go for two.</summary>

@@ -112,7 +112,7 @@ namespace NorviVia.ScoreBoards
 
         /// <summary>
         /// Scores without a gamer tag are dropped. An existing entry is replaced only when the new
-        /// score compares strictly greater, so ties keep the older entry.
+        /// score sorts strictly before it (a higher score), so ties keep the older entry.
         /// </summary>
         private void AddScore(Score score)
         {
@@ -121,7 +121,7 @@ namespace NorviVia.ScoreBoards
                 Score prev;
                 if (knownGamerTags.TryGetValue(score.GamerTag, out prev))
                 {
-                    if (score.CompareTo(prev) > 0)
+                    if (score.CompareTo(prev) < 0)
                     {
                         knownGamerTags[score.GamerTag] = score;
                         unSavedChanges = true;
