@@ -129,13 +129,8 @@ namespace BlastaRock.Tests
                 Assert.Equal(YellowEquipment.TimedMine, h.Player(0).YellowSlot);
                 var readout = Harness.Field<PlayerEquipmentReadout[]>(setup, "readouts")[0];
                 Assert.Equal("Timed Mine", readout.YellowEquipment.Lines[0].ToString().Trim());
-                for (int i = 0; i < 2; i++)
-                {
-                    h.Pads.SetStick(0, false, new Microsoft.Xna.Framework.Vector2(1, 0));
-                    h.Frames(2);
-                    h.Pads.SetStick(0, false, Microsoft.Xna.Framework.Vector2.Zero);
-                    h.Frames(2);
-                }
+                h.Nudge(new Microsoft.Xna.Framework.Vector2(1, 0));
+                h.Nudge(new Microsoft.Xna.Framework.Vector2(1, 0));
                 h.Press(Buttons.A);
                 Assert.Equal(RedEquipment.None, h.Player(0).RedSlot);
                 h.Press(Buttons.A, 1);
@@ -423,9 +418,7 @@ namespace BlastaRock.Tests
                 h.MainMenu();
                 h.Pick(5);
                 var credits = Assert.IsType<CreditsScreen>(h.Top);
-                h.Pads.SetStick(0, false, new Microsoft.Xna.Framework.Vector2(0, -1));
-                h.Frames(2);
-                h.Pads.SetStick(0, false, Microsoft.Xna.Framework.Vector2.Zero);
+                h.Nudge(new Microsoft.Xna.Framework.Vector2(0, -1));
                 Assert.Equal(1, Harness.Field<NorviVia.Menus.PagedDisplayMenu>(credits, "credits").CurrentPage);
                 h.Press(Buttons.B);
                 Assert.IsType<Menu>(h.Screens[0]);

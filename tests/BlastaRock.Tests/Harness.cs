@@ -61,14 +61,17 @@ namespace BlastaRock.Tests
         /// <summary>Moves the menu selection down (or up, when negative) that many items, then presses [A].</summary>
         public void Pick(int moves)
         {
-            for (int i = 0; i < Math.Abs(moves); i++)
-            {
-                Pads.SetStick(0, false, new Vector2(0, -Math.Sign(moves)));
-                Frames(2);
-                Pads.SetStick(0, false, Vector2.Zero);
-                Frames(2);
-            }
+            for (int i = 0; i < Math.Abs(moves); i++) Nudge(new Vector2(0, -Math.Sign(moves)));
             Press(Buttons.A);
+        }
+
+        /// <summary>Tilts player one's left stick for two frames, then lets it go for two.</summary>
+        public void Nudge(Vector2 direction)
+        {
+            Pads.SetStick(0, false, direction);
+            Frames(2);
+            Pads.SetStick(0, false, Vector2.Zero);
+            Frames(2);
         }
 
         /// <summary>The names of the actions of the items of the menu screen on top.</summary>
@@ -93,22 +96,16 @@ namespace BlastaRock.Tests
         public GameScreen Top { get { return Screens[Screens.Count - 1]; } }
         public Players.Player Player(int i) { return Game.Players.Players[i]; }
 
-        public static T Field<T>(object target, string name)
-        {
-            for (Type type = target.GetType(); type != null; type = type.BaseType)
-            {
-                FieldInfo field = type.GetField(name, BindingFlags.Instance | BindingFlags.NonPublic | BindingFlags.Public);
-                if (field != null) return (T)field.GetValue(target);
-            }
-            throw new MissingFieldException(target.GetType().Name, name);
-        }
+        public static T Field<T>(object target, string name) { return (T)FindField(target, name).GetValue(target); }
 
-        public static void SetField(object target, string name, object value)
+        public static void SetField(object target, string name, object value) { FindField(target, name).SetValue(target, value); }
+
+        static FieldInfo FindField(object target, string name)
         {
             for (Type type = target.GetType(); type != null; type = type.BaseType)
             {
                 FieldInfo field = type.GetField(name, BindingFlags.Instance | BindingFlags.NonPublic | BindingFlags.Public);
-                if (field != null) { field.SetValue(target, value); return; }
+                if (field != null) return field;
             }
             throw new MissingFieldException(target.GetType().Name, name);
         }
