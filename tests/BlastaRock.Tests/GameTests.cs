@@ -353,10 +353,15 @@ namespace BlastaRock.Tests
                 h.ToMainMenu();
                 h.Pick(1);
                 h.Press(Buttons.Start);
-                h.Player(0).AwardRank(Rank.Corporal);
-                Assert.IsType<RankUpScreen>(h.Top);
-                h.Press(Buttons.A);
-                Assert.IsType<Survival>(h.Top);
+                for (Rank rank = Rank.Corporal; rank <= Rank.LieutenantColonel; rank++)
+                {
+                    h.Player(0).AwardRank(rank);
+                    var promotion = Assert.IsType<RankUpScreen>(h.Top);
+                    string name = System.Text.RegularExpressions.Regex.Replace(rank.ToString(), "(?<=[a-z])(?=[A-Z])", " ");
+                    Assert.Equal(name, Harness.Field<NorviVia.Text.FadeableBox>(promotion, "rank").Lines[0].ToString().Trim());
+                    h.Press(Buttons.A);
+                    Assert.IsType<Survival>(h.Top);
+                }
             }
         }
 

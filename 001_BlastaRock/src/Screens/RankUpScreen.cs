@@ -299,7 +299,7 @@ namespace BlastaRock.Screens
 
                         rank = new FadeableBox(new Microsoft.Xna.Framework.Rectangle(TitleSafeRectangle.X, insigniaRectangles[2].Bottom + 5, TitleSafeRectangle.Width, 200), parent.GraphicsDevice);
                         rank.HorizontalJState = HorizontalJustify.Center;
-                        rank.Append(FadeableBox.Parse("Captain", headder));
+                        rank.Append(FadeableBox.Parse("Major", headder));
                         rank.TrimExcess();
 
 
