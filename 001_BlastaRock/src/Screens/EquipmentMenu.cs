@@ -310,7 +310,7 @@ namespace BlastaRock.Screens
                 }
                 // Each saved slot is checked against the rank it needs, and anything the player
                 // may not use is reset to None rather than stepped down to a lower item. For
-                // example, a HomingMine with a rank below Gatling becomes None, not ProximityMine.
+                // example, a HomingMine with a rank below Lieutenant becomes None, not ProxMine.
                 Int32 yellow = (Int32)parentGame.Players.Players[pID].YellowSlot;
                 //Boots the weapon down to the highest the player is rank to
                 if( (yellow == (Int32)YellowEquipment.HomingMine && parentGame.Players.Players[pID].Rank < Rank.Lieutenant) ||
