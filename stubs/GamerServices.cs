@@ -11,7 +11,7 @@ using System.Threading;
 
 namespace Microsoft.Xna.Framework.GamerServices
 {
-    public enum MessageBoxIcon { None, Error, Warning, Alert }
+    public enum MessageBoxIcon { Warning }
 
     public class GamerPrivileges
     {

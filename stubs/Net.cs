@@ -10,9 +10,9 @@ using Microsoft.Xna.Framework.GamerServices;
 
 namespace Microsoft.Xna.Framework.Net
 {
-    public enum NetworkSessionType { Local, SystemLink, PlayerMatch, Ranked }
+    public enum NetworkSessionType { SystemLink, PlayerMatch }
 
-    public enum SendDataOptions { None, Reliable, InOrder, ReliableInOrder, Chat }
+    public enum SendDataOptions { None }
 
     public class PacketWriter : BinaryWriter
     {

@@ -172,9 +172,7 @@ namespace BlastaRock.Tests
             board.AddBulkData(received);
             board.AddBulkData(new List<Score> { new Score { GamerTag = "Bob", ScoreValue = 10, DisplayInLocal = true } });
             var reader = new PacketReader();
-            var data = ((MemoryStream)writer.BaseStream).ToArray();
-            reader.BaseStream.Write(data, 0, data.Length);
-            reader.BaseStream.Position = 0;
+            reader.Fill(writer.TakeData());
             Assert.Equal(2, reader.ReadInt32());
             board.AddScore(reader);
             Assert.Equal(new[] { "Bob", "Amy", "Cat" }, board.GlobalScores.Select(s => s.GamerTag));
