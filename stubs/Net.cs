@@ -1,7 +1,7 @@
-// Stand-in for Microsoft.Xna.Framework.Net, which MonoGame does not have: System Link inside
-// one process, with no sockets and no addresses. A session that one caller creates is found
-// (whatever session type is asked for) and joined by another; the gamers of the other
-// machines in it are each one's RemoteGamers, and SendData hands the packet to each of them.
+// Stand-in for Microsoft.Xna.Framework.Net, which MonoGame does not have: sessions inside one
+// process, with no sockets and no addresses. A session that one caller creates is found only by
+// a search for the session type it was created with, and joined by another; the gamers of the
+// other machines in it are each one's RemoteGamers, and SendData hands the packet to each of them.
 // PacketWriter and PacketReader really write and read their values.
 using System;
 using System.Collections.Generic;
@@ -98,8 +98,8 @@ namespace Microsoft.Xna.Framework.Net
 
     public sealed class NetworkSession : IDisposable
     {
-        /// <summary>The open sessions of this process, each the list of machines in it.</summary>
-        static readonly List<List<NetworkSession>> openSessions = new List<List<NetworkSession>>();
+        /// <summary>The open sessions of this process, each the list of machines in it and its type.</summary>
+        static readonly Dictionary<List<NetworkSession>, NetworkSessionType> openSessions = new Dictionary<List<NetworkSession>, NetworkSessionType>();
 
         readonly List<NetworkSession> machines;
         readonly List<LocalNetworkGamer> localGamers = new List<LocalNetworkGamer>();
@@ -141,7 +141,13 @@ namespace Microsoft.Xna.Framework.Net
             AvailableNetworkSessionCollection found = new AvailableNetworkSessionCollection();
             lock (openSessions)
             {
-                openSessions.ForEach(s => found.Add(new AvailableNetworkSession(s, localGamers)));
+                foreach (KeyValuePair<List<NetworkSession>, NetworkSessionType> open in openSessions)
+                {
+                    if (open.Value == sessionType)
+                    {
+                        found.Add(new AvailableNetworkSession(open.Key, localGamers));
+                    }
+                }
             }
             return CompletedResult.Now(found, callback, state);
         }
@@ -170,7 +176,7 @@ namespace Microsoft.Xna.Framework.Net
             lock (openSessions)
             {
                 List<NetworkSession> machines = new List<NetworkSession>();
-                openSessions.Add(machines);
+                openSessions.Add(machines, sessionType);
                 return CompletedResult.Now(new NetworkSession(machines, localGamers), callback, state);
             }
         }

@@ -88,7 +88,7 @@ namespace NorviVia.ScoreBoards
                             {
                                 // With no match found, hosts a session for up to 31 players with
                                 // no private slots.
-                                NetworkSession.BeginCreate(NetworkSessionType.SystemLink, gamers, 31, 0, null, createResult =>
+                                NetworkSession.BeginCreate(NetworkSessionType.PlayerMatch, gamers, 31, 0, null, createResult =>
                                 {
                                     session = NetworkSession.EndCreate(createResult);
                                     sessionTime.Start();
