@@ -192,7 +192,7 @@ namespace BlastaRock
             // Every destroyed rock drops its crystal, whether or not it split.
             NewCrystal(rock.Position, rock.CrystalColor);
             // Removes from the list the caller is iterating over, which shifts the later rocks
-            // down one index.
+            // down one index; the caller steps its index back.
             rocks.Remove(rock);
         }
 
@@ -320,6 +320,7 @@ namespace BlastaRock
                     )
                 {
                     SplitRock(rocks[i], disallowedColors);
+                    i--;
                 }
             }
             for (int i = 0; i < rocks.Count; i++)
@@ -332,6 +333,7 @@ namespace BlastaRock
                     if (!boundaryRectangle.Intersects(rocks[i].CollisionRectangle))
                     {
                         ReSpawnRoid(rocks[i]);
+                        i--;
                     }
                 }
                 
@@ -484,15 +486,15 @@ namespace BlastaRock
         //hp tiers of asteroids
         private int GetRockHitPoints(Rock rock)
         {
-            // Adds the hit points of pieces still to come. A half-scale rock adds 6, two pieces of
-            // 3; a full rock adds 28 for its splits. A quarter-scale rock is counted as is.
+            // Adds the hit points of pieces still to come. A half-scale rock adds 4, four pieces of
+            // 1; a full rock adds 28 for its splits. A quarter-scale rock is counted as is.
             if (rock.Scale <= .25f)
             {
                 return rock.HitPoints;
             }
             else if (rock.Scale <= .5f)
             {
-                return rock.HitPoints + baseHitpoints;
+                return rock.HitPoints + 4;
             }
             else
             {

@@ -96,16 +96,16 @@ namespace BlastaRock
                     {
                         if (data.KnownPlayers.Count != 0)
                         {
-                            // Each saved player that does not match calls NewPlayerFromGamer for
-                            // this controller, so with several saved players the final call
-                            // depends on the order of the list.
+                            // The matching saved player is loaded and the search stops; a fresh
+                            // player is made only when no saved player matches.
                             for (int i = 0; i < data.KnownPlayers.Count; i++)
                             {
                                 if (data.KnownPlayers[i].GamerTag == parentGame.Input.PlayerControllers[controller].Gamer.Gamertag)
                                 {
                                     this.parentGame.Players.NewPlayerFromSave(data.KnownPlayers[i], controller);
+                                    break;
                                 }
-                                else
+                                else if (i == data.KnownPlayers.Count - 1)
                                 {
                                     this.parentGame.Players.NewPlayerFromGamer(controller);
                                 }
@@ -165,8 +165,9 @@ namespace BlastaRock
                                    if (data.KnownPlayers[j].GamerTag == parentGame.Input.PlayerControllers[i].Gamer.Gamertag)
                                    {
                                        this.parentGame.Players.NewPlayerFromSave(data.KnownPlayers[j], i);
+                                       break;
                                    }
-                                   else
+                                   else if (j == data.KnownPlayers.Count - 1)
                                    {
                                        this.parentGame.Players.NewPlayerFromGamer(i);
                                    }

@@ -228,7 +228,7 @@ namespace BlastaRock
 			{
 				if (bulletsInPlay[i].HasCollided)
 				{
-					bulletsInPlay.Remove(bulletsInPlay[i]);
+					bulletsInPlay.Remove(bulletsInPlay[i--]);
 				}
 			}
 
@@ -240,7 +240,7 @@ namespace BlastaRock
 				{
 					if (!boundaryRectangle.Intersects(bulletsInPlay[i].CollisionRectangle))
 					{
-						bulletsInPlay.Remove(bulletsInPlay[i]);
+						bulletsInPlay.Remove(bulletsInPlay[i--]);
 					}
 				}
 			}
@@ -310,7 +310,7 @@ namespace BlastaRock
                }
 
                collisions[i] = collision;
-               collisions.RemoveAt(i);
+               collisions.RemoveAt(i--);
 
                // The clock is checked after each pair, so at least one pair is always processed
                // per call, even if the budget is already spent.
@@ -355,7 +355,7 @@ namespace BlastaRock
                 {
                     if (per.Contains(this.playerManager.Players[player].CollisionRectangle))
                     {
-                        input.PlayerControllers[0].Vibrate(1.0f);
+                        input.PlayerControllers[player].Vibrate(1.0f);
                         this.playerManager.Players[player].DealDamage(3);
                     }
                 }

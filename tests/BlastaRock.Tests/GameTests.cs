@@ -37,6 +37,7 @@ namespace BlastaRock.Tests
             System.Environment.SetEnvironmentVariable("XNA_STORAGE_ROOT", folder);
             var save = new SaveData();
             save.KnownPlayers.Add(new PlayerSaveData { GamerTag = "Player 1", Rank = Rank.Captain, LifeTimeScore = 1234 });
+            save.KnownPlayers.Add(new PlayerSaveData { GamerTag = "Someone Else", Rank = Rank.Major });
             var storage = new StorageManager<SaveData>("BlastaRock");
             storage.SaveData(save);
             using (var h = new Harness(folder))
@@ -45,6 +46,8 @@ namespace BlastaRock.Tests
                 h.Frames(5);
                 Assert.Equal(Rank.Captain, h.Player(0).Rank);
                 Assert.Equal(1234, h.Player(0).LifeTimeScore);
+                h.ScreenManager.DataLoaded();
+                Assert.Equal(Rank.Captain, h.Player(0).Rank);
             }
         }
 

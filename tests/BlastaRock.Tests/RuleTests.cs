@@ -66,6 +66,56 @@ namespace BlastaRock.Tests
         }
 
         [Fact]
+        public void EveryQueuedBulletHitCountsAndPulsesHitWhereTheyAre()
+        {
+            using (var h = new Harness())
+            {
+                h.ToMainMenu();
+                RockManager rocks = h.Game.Rocks;
+                rocks.Clear();
+                rocks.NewRock(null, new Vector2(500, 500), Vector2.Zero);
+                rocks.NewRock(null, new Vector2(1500, 500), Vector2.Zero);
+                rocks.Rocks.AddRange(rocks.AllRocks.ToList());
+                foreach (Rock rock in rocks.Rocks) h.Game.Weapons.NewBullet(rock.Position, Vector2.UnitX, 0);
+                h.Game.Weapons.CheckBulletToRock(GameScreen.FullScreenRectangle);
+                Assert.All(rocks.Rocks, r => Assert.Equal(5, r.HitPoints));
+
+                h.Game.Weapons.NewLaser(RedEquipment.PulseLaser1, h.Player(0).Position, Vector2.Normalize(new Vector2(1, 1)), h.Player(0));
+                for (int i = 0; i < 60; i++) h.Game.Weapons.Update(new Rectangle(0, 0, 2560, 1440));
+                object pulse = Harness.Field<System.Collections.IList>(h.Game.Weapons, "weaponsInPlay")[0];
+                Vector2 position = Harness.Field<Vector2>(pulse, "position");
+                Point center = Harness.Field<Rectangle>(pulse, "collisionRectangle").Center;
+                Assert.InRange(Vector2.Distance(position, new Vector2(center.X, center.Y)), 0, 2);
+            }
+        }
+
+        [Fact]
+        public void TheTwoPlayerCameraFitsBothPlayersAndKeepsTheViewInTheField()
+        {
+            using (var h = new Harness())
+            {
+                h.ToMainMenu();
+                h.Pick(1);
+                h.Press(Buttons.A, 1);
+                h.Press(Buttons.Start);
+                h.Press(Buttons.Start, 1);
+                var game = Assert.IsType<Survival>(h.Top);
+                h.Player(0).Position = new Vector2(1000, 700);
+                h.Player(1).Position = new Vector2(2024, 700);
+                h.Frames(1);
+                float scale = Harness.Field<float>(game, "screenScale");
+                Vector2 middle = (h.Player(0).Position + h.Player(1).Position) / 2;
+                Assert.Equal(0.75f, scale, 2);
+                Assert.Equal(512f, middle.X * scale - Harness.Field<Vector2>(game, "screenOffset").X, 0);
+                Assert.Equal(1706, Harness.Field<Rectangle>(game, "visibleScreenArea").Width);
+                h.Player(0).Position = new Vector2(2400, 1350);
+                h.Player(1).Position = new Vector2(2350, 1350);
+                h.Frames(1);
+                Assert.Equal(new Rectangle(1280, 720, 1280, 720), Harness.Field<Rectangle>(game, "visibleScreenArea"));
+            }
+        }
+
+        [Fact]
         public void CrystalsChargeASlotEveryEighthAndWhiteOnesTurnOnRapidFire()
         {
             using (var h = new Harness())

@@ -146,7 +146,7 @@ namespace BlastaRock.Players
                 // The top of the lives box is the bottom of mainUp, so it must be built after the
                 // stacked text boxes.
                 lives = new FadeableBox(new Rectangle(
-                    GameScreen.TitleSafeRectangle.Right - powerBoxWidth,
+                    GameScreen.TitleSafeRectangle.Right - powerBoxWidth * 2,
                     (int)(mainUp.Position.Y + mainUp.Height),
                     powerBoxWidth * 2,
                     powerBoxWidth), parent.GraphicsDevice);

@@ -278,8 +278,8 @@ namespace BlastaRock.Players
 			if (!(this.lives < 0))
 			{
 				Random rand = new Random();
-				this.position.X = rand.Next(boundary.X, boundary.Width);
-				this.position.Y = rand.Next(boundary.Y, boundary.Height);
+				this.position.X = rand.Next(boundary.X, boundary.Right);
+				this.position.Y = rand.Next(boundary.Y, boundary.Bottom);
 				this.isAlive = true;
 				this.health = 10;
 
@@ -533,6 +533,11 @@ namespace BlastaRock.Players
 		public void Reset()
 		{
 			this.rapidFire = false;
+			this.rapidFireTimer = 0;
+			this.mainUp = false;
+			this.mainUpTimer = 0;
+			this.shield = null;
+			this.time = 0;
 			this.power = new int[5];
 			this.charges = new int[5];
 			this.health = 10;

@@ -98,12 +98,12 @@ namespace BlastaRock.Rocks
             }
         }
 
+        // One generator for all rocks, so rocks respawned in the same tick get different positions.
+        static Random rand = new Random();
+
         //reuses the roid but resets position
         public void ReSpawn()
         {
-            // Creates a new Random on every call; calls close together can get the same seed and
-            // so the same position.
-            Random rand = new Random();
             position.X = rand.Next(160, 2400);
             position.Y = rand.Next(160, 1280);
             immunityTimer = 0;

@@ -146,8 +146,7 @@ namespace BlastaRock.Screens
             for (int i = 0; i < gamerTags.Length; i++)
             {
                 gamerTags[i].HorizontalJState = HorizontalJustify.Left;
-                // A player who joins after this constructor gets no gamer tag, since only
-                // NewPlayer runs for them.
+                // A player who joins after this constructor gets the gamer tag in NewPlayer.
                 if (parentGame.Players.Players[i] != null)
                 {
                     gamerTags[i].Append(
@@ -475,6 +474,8 @@ namespace BlastaRock.Screens
         {
             // Rebuilds the readout first so that clamped items are stored before the menu is made.
             InitializePlayerReadout(menuFont, pID);
+            gamerTags[pID].Clear();
+            gamerTags[pID].Append(FadeableBox.Parse(parentGame.Players.Players[pID].Gamer.Gamertag, menuFont));
             // Items are added again each time this runs; a repeat event for the same index adds
             // them a second time.
             InitializePlayerMenu(pID);

@@ -235,6 +235,8 @@ namespace BlastaRock.Screens
                 CheckForCollisions(input);
 
                 Vector2 tempVector;
+                // Full screen unless the zoomed-out view below widens it for this frame.
+                visibleScreenArea = FullScreenRectangle;
 
                 // A null second slot means single-player: the camera follows player 0 at scale 1.
                 if (playerManager.Players[1] == null)
@@ -285,11 +287,12 @@ namespace BlastaRock.Screens
                         tempVector = RGSMath.MidPoint(playerManager.Players[0].Position, playerManager.Players[1].Position);
 
                         // Centring here uses 512/288, not half the screen (640/360), so the
-                        // midpoint sits left of and above screen centre.
-                        if (tempVector.X > 1920) tempVector.X = 1920;   // Dont pan off edge of screen
+                        // midpoint sits left of and above screen centre; the clamps 1792/1008
+                        // keep the 1280x720 view inside the 2560x1440 field.
+                        if (tempVector.X > 1792) tempVector.X = 1792;   // Dont pan off edge of screen
                         if (tempVector.X > 512) tempVector.X -= 512; else tempVector.X = 0;
 
-                        if (tempVector.Y > 1080) tempVector.Y = 1080;   // Dont pan off edge of screen
+                        if (tempVector.Y > 1008) tempVector.Y = 1008;   // Dont pan off edge of screen
                         if (tempVector.Y > 288) tempVector.Y -= 288; else tempVector.Y = 0;
 
                         screenOffset = tempVector;
@@ -320,12 +323,12 @@ namespace BlastaRock.Screens
 
                         float t3 = 1 / screenScale;
 
-                        // Midpoint is scaled into screen space, while the amount subtracted uses
-                        // 1/scale.
+                        // Midpoint is scaled into screen space, and the same screen-space 512/288
+                        // as at normal zoom is subtracted.
                         tempVector = RGSMath.MidPoint(playerManager.Players[0].Position, playerManager.Players[1].Position) * screenScale;
 
-                        if (tempVector.X > 512 * t3) tempVector.X -= 512 * t3; else tempVector.X = 0;
-                        if (tempVector.Y > 288 * t3) tempVector.Y -= 288 * t3; else tempVector.Y = 0;
+                        if (tempVector.X > 512) tempVector.X -= 512; else tempVector.X = 0;
+                        if (tempVector.Y > 288) tempVector.Y -= 288; else tempVector.Y = 0;
 
                         screenOffset = tempVector;
 

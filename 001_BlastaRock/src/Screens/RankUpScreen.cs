@@ -200,10 +200,7 @@ namespace BlastaRock.Screens
                         // A single 200-pixel slash at X 540 is centred on X 640.
                         insigniaRectangles[0] = new Rectangle(540, (int)promotion.Height + 150, 200, 200);
 
-                        // This rank box takes the insignia's width (200) instead of
-                        // TitleSafeRectangle.Width, so its centred text is centred within that
-                        // narrower box.
-                        rank = new FadeableBox(new Microsoft.Xna.Framework.Rectangle(TitleSafeRectangle.X, insigniaRectangles[0].Bottom + 5, insigniaRectangles[0].Width, 200), parent.GraphicsDevice);
+                        rank = new FadeableBox(new Microsoft.Xna.Framework.Rectangle(TitleSafeRectangle.X, insigniaRectangles[0].Bottom + 5, TitleSafeRectangle.Width, 200), parent.GraphicsDevice);
                         rank.HorizontalJState = HorizontalJustify.Center;
                         rank.Append(FadeableBox.Parse("Lieutenant", headder));
                         rank.TrimExcess();

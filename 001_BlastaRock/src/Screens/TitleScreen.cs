@@ -36,7 +36,7 @@ namespace BlastaRock.Screens
             this.title.Append(FadeableBox.Parse("BLASTAROCK!", tempFont, Color.OrangeRed));
             this.title.Center();
 
-            this.characterExplosions = new bool[this.title.Lines[0].Words[0].Characters.Length - 1];
+            this.characterExplosions = new bool[this.title.Lines[0].Words[0].Characters.Length];
             for (int i = 0; i < characterExplosions.Length; ++i) characterExplosions[i] = false;
 
             startFade = false;

@@ -21,7 +21,6 @@ namespace BlastaRock.Weapons
 			{
 				rockManager.Rocks[i].HitPoints -= 8;
 				particleEngine.NewExplosion(rockManager.Rocks[i].Position, 2, 20f, 60f, false);
-				rockManager.Rocks[i].HitPoints -= 8;
 				owner.IncrementScore();
 				owner.Awards[4].Award();
 			}

@@ -65,10 +65,9 @@ namespace BlastaRock.Weapons
             if (lifeTimeCount > maxAge) parentWeaponManager.Remove(this);
 
             position += velocity;
-            // Casting to int drops the fraction of each step, so the box falls behind position
-            // over time.
-            collisionRectangle.X += (int)velocity.X;
-            collisionRectangle.Y += (int)velocity.Y;
+            // The box is re-centred on the position, so the fraction of each step is kept.
+            collisionRectangle.X = (int)(position.X - 37);
+            collisionRectangle.Y = (int)(position.Y - 37);
 
 
             for (int i = 0; i < rockManager.Rocks.Count; i++)
