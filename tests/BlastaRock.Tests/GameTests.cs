@@ -530,6 +530,11 @@ namespace BlastaRock.Tests
                 target.GetData(pixels);
                 Assert.Equal(Microsoft.Xna.Framework.Color.Red, pixels[32]);
                 Assert.Equal(Microsoft.Xna.Framework.Color.Black, pixels[32 * 64 + 32]);
+
+                var bar = new NorviVia.BordersAndShapes.ProgressBar(h.Game.GraphicsDevice, new Microsoft.Xna.Framework.Rectangle(0, 0, 100, 10), 20, 10, 10,
+                    NorviVia.BordersAndShapes.Orientation.Horizontal, Microsoft.Xna.Framework.Color.Lime, Microsoft.Xna.Framework.Color.Red);
+                Assert.Equal(0, Harness.Field<Microsoft.Xna.Framework.Rectangle>(bar, "drawRectangle").Width);
+                Assert.Equal(Microsoft.Xna.Framework.Color.Red, Harness.Field<Microsoft.Xna.Framework.Color>(bar, "color"));
             }
         }
     }

@@ -264,7 +264,72 @@ namespace BlastaRock.Tests
                 input.GetActiveController();
                 Assert.Equal(PlayerIndex.One, input.PlayerControllers[1].PlayerIndex);
                 Assert.Equal(2, input.ActiveControllers);
+                input.PlayerControllers[1] = new NorviVia.Input.GamePadButtons(PlayerIndex.Three);
+                input.PlayerControllers[2] = new NorviVia.Input.GamePadButtons(PlayerIndex.Four);
+                input.GetActiveController();
+                Assert.Equal(PlayerIndex.One, input.PlayerControllers[3].PlayerIndex);
+                Assert.Throws<IndexOutOfRangeException>(() => input.GetActiveController());
             }
+        }
+
+        [Fact]
+        public void MenusCountEveryPageAndStopAtTheLastItemWithoutLooping()
+        {
+            using (var h = new Harness())
+            {
+                var font = h.Game.Content.Load<Microsoft.Xna.Framework.Graphics.SpriteFont>("MenuFont");
+                var menu = new NorviVia.Menus.PlainTextMenu(Color.Red, h.Game);
+                for (int i = 0; i < 21; i++) menu.AddMenuItem(NorviVia.Text.FadeableBox.Parse("Item " + i, font), null);
+                Assert.Equal(3, menu.Pages);
+                for (int i = 0; i < 25; i++) menu.Next(false);
+                Assert.Same(Harness.Field<System.Collections.IList>(menu, "items")[20], menu.Current);
+            }
+        }
+
+        [Fact]
+        public void SplitTextStepsAlongEachCharacterAndBoxesScrollOnlyPastTheirContent()
+        {
+            using (var h = new Harness())
+            {
+                var font = h.Game.Content.Load<Microsoft.Xna.Framework.Graphics.SpriteFont>("MenuFont");
+                IDrawableRGS[] fading = new NorviVia.Text.FadingStringPositionColor("abc", font, Color.White, new Vector2(10, 0)).Split();
+                IDrawableRGS[] plain = new NorviVia.Text.StringPositionColor("abc", font, Color.White, new Vector2(10, 0)).Split();
+                foreach (IDrawableRGS[] characters in new[] { fading, plain })
+                    Assert.Equal(10 + characters[0].Width + characters[1].Width, characters[2].Position.X);
+
+                var secondLineOnly = new NorviVia.Text.FadeableBox(new Rectangle(0, 0, 400, 200), h.Game.GraphicsDevice);
+                secondLineOnly.InsertAfter(0);
+                secondLineOnly.Append(NorviVia.Text.FadeableBox.Parse("Second", font), 1);
+                secondLineOnly.ScrollUp();
+                var centred = new NorviVia.Text.FadeableBox(new Rectangle(0, 0, 400, 200), h.Game.GraphicsDevice);
+                centred.Append(NorviVia.Text.FadeableBox.Parse("Short", font));
+                centred.VerticalJState = NorviVia.Text.VerticalJustify.Center;
+                centred.ScrollDown();
+                Assert.Equal(NorviVia.Text.VerticalJustify.Center, centred.VerticalJState);
+            }
+        }
+
+        [Fact]
+        public void StorageLoadsAfterAFailedStartAndSavesOverABrokenFile()
+        {
+            string folder = Directory.CreateTempSubdirectory("blastarock").FullName;
+            Environment.SetEnvironmentVariable("XNA_STORAGE_ROOT", folder);
+            var storage = new NorviVia.Storage.StorageManager<SaveData>("BlastaRock");
+            storage.Update();
+            Directory.Delete(folder, true);
+            for (int i = 0; i < 3; i++) storage.Update();
+            Assert.True(storage.IsLoaded);
+
+            File.WriteAllText(Path.Combine(Directory.CreateDirectory(Path.Combine(folder, "BlastaRock")).FullName, "BlastaRock"), "<SaveData>");
+            storage = new NorviVia.Storage.StorageManager<SaveData>("BlastaRock");
+            for (int i = 0; i < 3; i++) storage.Update();
+            Assert.Null(storage.Data);
+            var save = new SaveData();
+            save.KnownPlayers.Add(new PlayerSaveData { GamerTag = "Saved" });
+            storage.SaveData(save);
+            var reloaded = new NorviVia.Storage.StorageManager<SaveData>("BlastaRock");
+            for (int i = 0; i < 3; i++) reloaded.Update();
+            Assert.Equal("Saved", reloaded.Data.KnownPlayers.Single().GamerTag);
         }
 
         [Fact]

@@ -93,9 +93,9 @@ namespace NorviVia.BordersAndShapes
         }
         private void setRectangleAndColor()
         {
-            // The fraction is current/max and ignores minValue, so with min 0 and max 200, a
-            // current of 50 gives 0.25 and a quarter-width bar.
-            float val = currentValue / maxValue;
+            // The fraction runs from min to max, so with min 0 and max 200, a current of 50 gives
+            // 0.25 and a quarter-width bar, and a current at min gives an empty bar.
+            float val = (currentValue - minValue) / (maxValue - minValue);
            
             if (orientation == Orientation.Horizontal)
                 drawRectangle.Width = (int)(container.Width * val);

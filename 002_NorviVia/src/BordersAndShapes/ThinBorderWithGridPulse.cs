@@ -46,9 +46,7 @@ namespace NorviVia.BordersAndShapes
             else
             {
                 ibarHorizontalY--;
-                // Strict less-than lets the horizontal bar reach one pixel above Top before it
-                // turns, unlike the vertical bar.
-                if (ibarHorizontalY < InnerDimensions.Top) down = true;
+                if (ibarHorizontalY <= InnerDimensions.Top) down = true;
             }
         }
 

@@ -355,7 +355,7 @@ namespace NorviVia.Input
 
         public void VibrateRight(float intensity)
         {
-            if (capabilities.HasLeftVibrationMotor == true)
+            if (capabilities.HasRightVibrationMotor == true)
                 GamePad.SetVibration(playerIndex, 0f, intensity);
         }
 

@@ -84,8 +84,8 @@ namespace NorviVia.Input
         public void GetActiveController()
         {
             // Each controller index may fill the first empty slot, so one call can seat several
-            // players; a pad already seated is skipped. Throws once all four slots are full, so
-            // call only while ActiveControllers is below 4.
+            // players; a pad already seated is skipped. Throws when called with all four slots
+            // full, so call only while ActiveControllers is below 4.
             for (PlayerIndex index = PlayerIndex.One; index <= PlayerIndex.Four; index++)
             {
                 GamePadState tempGamePadState = GamePad.GetState(index);
@@ -210,7 +210,7 @@ namespace NorviVia.Input
                     }
                 }
 
-                else
+                else if (index == PlayerIndex.One)
                     throw new IndexOutOfRangeException();
             }
         }
@@ -289,7 +289,7 @@ namespace NorviVia.Input
                 e.NewSignedInPlayer(controllersAwaitingSignIn[i]);
 
             //remove it from the list
-                controllersAwaitingSignIn.RemoveAt(i);
+                controllersAwaitingSignIn.RemoveAt(i--);
             }
             }
         }

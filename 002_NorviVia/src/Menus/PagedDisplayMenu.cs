@@ -89,7 +89,7 @@ namespace NorviVia.Menus
 
                     if (fadingMenuItems[i].Name.FadeComplete)
                     {
-                        fadingMenuItems.RemoveAt(i);
+                        fadingMenuItems.RemoveAt(i--);
                     }
                 }
             }

@@ -85,13 +85,13 @@ namespace NorviVia.Menus
         }
    
         /// <summary>
-        /// Example: 25 items with 10 per page gives 25 / 11 + 1 = 3.
+        /// Example: 21 items with 10 per page gives (21 - 1) / 10 + 1 = 3.
         /// </summary>
         public int Pages 
         {
             get
             {
-                return items.Count / (itemsPerPage + 1) + 1;
+                return (items.Count - 1) / itemsPerPage + 1;
             }
         } 
 
@@ -219,7 +219,8 @@ namespace NorviVia.Menus
                     }
                     else
                     {
-                        // Without looping the index stays at items.Count, one past the last item.
+                        // Without looping the selection stays where it was.
+                        newSelected = selected;
                         foundSelectable = true; 
                     }
                 }
@@ -387,8 +388,8 @@ namespace NorviVia.Menus
                 }
             }
 
-            // When an item is removed here, the following item moves into index i and is skipped
-            // until the next call.
+            // When an item is removed here, the index steps back so the following item, now at
+            // index i, is still updated.
             for (int i = 0; i < fadingMenuItems.Count; i++)
             {
                 if (fadingMenuItems[i].Name.WordCount > 0)
@@ -397,7 +398,7 @@ namespace NorviVia.Menus
 
                     if (fadingMenuItems[i].Name.FadeComplete)
                     {
-                        fadingMenuItems.RemoveAt(i);
+                        fadingMenuItems.RemoveAt(i--);
                     }
                 }
             }

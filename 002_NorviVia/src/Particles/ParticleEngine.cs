@@ -220,26 +220,26 @@ namespace NorviVia.Particles
         /// </summary>
         public void Update()
         {
-            // The update order matches the draw order. Effects added during an update are picked
-            // up in the same pass because Count is re-read.
+            // Each list is walked backwards, so an effect that removes itself during its update
+            // does not make the next one miss its update.
             if (activeExplosions.Count > 0)
             {
-                for (int x = 0; x < activeExplosions.Count; x++) { activeExplosions[x].Update(); }
+                for (int x = activeExplosions.Count - 1; x >= 0; x--) { activeExplosions[x].Update(); }
             }
 
             if (activeParticleStreams.Count > 0)
             {
-                for (int x = 0; x < activeParticleStreams.Count; x++) { activeParticleStreams[x].Update(); }
+                for (int x = activeParticleStreams.Count - 1; x >= 0; x--) { activeParticleStreams[x].Update(); }
             }
 
             if (activeParticleRings.Count > 0)
             {
-                for (int x = 0; x < activeParticleRings.Count; x++) { activeParticleRings[x].Update(); }
+                for (int x = activeParticleRings.Count - 1; x >= 0; x--) { activeParticleRings[x].Update(); }
             }
 
             if (activeParticlePulses.Count > 0)
             {
-                for (int x = 0; x < activeParticlePulses.Count; x++) { activeParticlePulses[x].Update(); }
+                for (int x = activeParticlePulses.Count - 1; x >= 0; x--) { activeParticlePulses[x].Update(); }
             }
         }
         /// <summary>

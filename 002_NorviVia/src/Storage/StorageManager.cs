@@ -135,15 +135,15 @@ namespace NorviVia.Storage
                             {
                                 // Runs on the async callback thread, so the flags and the listener
                                 // calls here happen off the game thread.
-                                StorageContainer container =
-                                    deviceManager.StorageDevice.EndOpenContainer(cAsyncResult);
+                                StorageContainer container = null;
 
                                 try
                                 {
+                                    container = deviceManager.StorageDevice.EndOpenContainer(cAsyncResult);
                                     // FileMode.Create truncates an existing save. Errors while
                                     // writing are swallowed, but DataSaved still fires, so
                                     // listeners cannot tell success from failure.
-                                    Stream file = container.OpenFile(
+                                    using Stream file = container.OpenFile(
                                         gameTitle,
                                         FileMode.Create,
                                         FileAccess.Write);
@@ -153,9 +153,9 @@ namespace NorviVia.Storage
                                     file.Close();
                                 }
                                 catch { }
-                                container.Dispose();
-                                // Cleared only in the callback; if EndOpenContainer throws,
-                                // isSaving stays true and later saves are all ignored.
+                                if (container != null) container.Dispose();
+                                // Cleared on every path of the callback, even when the container
+                                // could not be opened, so later saves still run.
                                 isSaving = false;
                                 foreach (IStorageEventListener listener in eventListeners.Values)
                                 {
@@ -163,7 +163,7 @@ namespace NorviVia.Storage
                                 }
                             }, null);
                     }
-                    catch { }
+                    catch { isSaving = false; }
                 }
             }
 
@@ -225,7 +225,7 @@ namespace NorviVia.Storage
 
                                 try
                                 {
-                                    Stream file = container.OpenFile(
+                                    using Stream file = container.OpenFile(
                                         gameTitle,
                                         FileMode.Open,
                                         FileAccess.Read);
@@ -256,7 +256,7 @@ namespace NorviVia.Storage
                             }
                     }, null);
                 }
-                catch { }
+                catch { isLoading = false; }
             }
         }
     }

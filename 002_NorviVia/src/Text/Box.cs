@@ -237,6 +237,7 @@ namespace NorviVia.Text
         {
             lines = new List<Line<T>>();
             lines.Add(new Line<T>(this));
+            useScissorRectangle = false;
         }
 
         public void Draw(SpriteBatch spriteBatch)
@@ -292,7 +293,7 @@ namespace NorviVia.Text
             if (WordCount > 0)
             {
                 // Scrolling up is allowed only while the first word sits above the box top.
-                if (ignoreBoundary || lines[0].Words[0].Position.Y < box.Y)
+                if (ignoreBoundary || lines.Find(line => line.WordCount > 0).Words[0].Position.Y < box.Y)
                 {
                     // Manual scrolling drops vertical justification so ReJustify does not snap
                     // lines back.
@@ -308,11 +309,11 @@ namespace NorviVia.Text
         {
             if (WordCount > 0)
             {
-                vJState = VerticalJustify.None;
                 // Scrolling down is allowed only while the last line would still extend below the
                 // box bottom after the move.
-                if (ignoreBoundary || LastLine.Position.Y + LastLine.Height + amount > box.Y + box.Height)
+                if (ignoreBoundary || LastLine.Position.Y + LastLine.Height - amount > box.Y + box.Height)
                 {
+                    vJState = VerticalJustify.None;
                     for (int i = 0; i < lines.Count; i++)
                         if (lines[i].WordCount > 0) lines[i].Position = new Vector2(lines[i].Position.X, lines[i].Position.Y - amount);
                 }

@@ -228,7 +228,7 @@ namespace NorviVia.Text
                        this.text[i].ToString()
                        , this.spriteFont
                        , this.color
-                       , new Vector2(position.X + chars[i - 1].Width, position.Y)
+                       , new Vector2(chars[i - 1].Position.X + chars[i - 1].Width, position.Y)
                        , this.color.A
                        , this.isFadeIn);
                 }

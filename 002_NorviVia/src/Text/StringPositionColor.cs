@@ -111,7 +111,7 @@ namespace NorviVia.Text
                 {
                     // This uses the measured width of each previous glyph on its own, so kerning
                     // between pairs of letters is lost.
-                    data[i] = new StringPositionColor(text[i].ToString(), spriteFont, color, new Vector2(position.X + data[i-1].Width, position.Y));
+                    data[i] = new StringPositionColor(text[i].ToString(), spriteFont, color, new Vector2(data[i-1].Position.X + data[i-1].Width, position.Y));
                 }
             }
             return data;
