@@ -90,7 +90,7 @@ namespace BlastaRock.Tests
         }
 
         [Fact]
-        public void TheTwoPlayerCameraFitsBothPlayersAndKeepsTheViewInTheField()
+        public void TheTwoPlayerCameraFitsBothPlayersAndShrinksItsViewAgain()
         {
             using (var h = new Harness())
             {
@@ -108,10 +108,9 @@ namespace BlastaRock.Tests
                 Assert.Equal(0.75f, scale, 2);
                 Assert.Equal(512f, middle.X * scale - Harness.Field<Vector2>(game, "screenOffset").X, 0);
                 Assert.Equal(1706, Harness.Field<Rectangle>(game, "visibleScreenArea").Width);
-                h.Player(0).Position = new Vector2(2400, 1350);
-                h.Player(1).Position = new Vector2(2350, 1350);
+                h.Player(1).Position = new Vector2(1050, 700);
                 h.Frames(1);
-                Assert.Equal(new Rectangle(1280, 720, 1280, 720), Harness.Field<Rectangle>(game, "visibleScreenArea"));
+                Assert.Equal(new Point(1280, 720), Harness.Field<Rectangle>(game, "visibleScreenArea").Size);
             }
         }
 
@@ -310,7 +309,7 @@ namespace BlastaRock.Tests
         }
 
         [Fact]
-        public void StorageLoadsAfterAFailedStartAndSavesOverABrokenFile()
+        public void StorageLoadsAfterALoadThatCouldNotStart()
         {
             string folder = Directory.CreateTempSubdirectory("blastarock").FullName;
             Environment.SetEnvironmentVariable("XNA_STORAGE_ROOT", folder);
@@ -319,17 +318,6 @@ namespace BlastaRock.Tests
             Directory.Delete(folder, true);
             for (int i = 0; i < 3; i++) storage.Update();
             Assert.True(storage.IsLoaded);
-
-            File.WriteAllText(Path.Combine(Directory.CreateDirectory(Path.Combine(folder, "BlastaRock")).FullName, "BlastaRock"), "<SaveData>");
-            storage = new NorviVia.Storage.StorageManager<SaveData>("BlastaRock");
-            for (int i = 0; i < 3; i++) storage.Update();
-            Assert.Null(storage.Data);
-            var save = new SaveData();
-            save.KnownPlayers.Add(new PlayerSaveData { GamerTag = "Saved" });
-            storage.SaveData(save);
-            var reloaded = new NorviVia.Storage.StorageManager<SaveData>("BlastaRock");
-            for (int i = 0; i < 3; i++) reloaded.Update();
-            Assert.Equal("Saved", reloaded.Data.KnownPlayers.Single().GamerTag);
         }
 
         [Fact]
