@@ -22,8 +22,8 @@ namespace BlastaRock.Tests
         public void EveryAssetTheCodeLoadsLoadsAndTheCrystalDraws()
         {
             string root = AppContext.BaseDirectory;
-            while (!Directory.Exists(Path.Combine(root, "001_BlastaRock"))) root = Path.GetDirectoryName(root);
-            var assets = ContentGen.AssetNames.Collect(new[] { Path.Combine(root, "001_BlastaRock", "src"), Path.Combine(root, "002_NorviVia", "src") });
+            while (!File.Exists(Path.Combine(root, "BlastaRock.sln"))) root = Path.GetDirectoryName(root);
+            var assets = ContentGen.AssetNames.Collect(new[] { Path.Combine(root, "BlastaRock", "src"), Path.Combine(root, "NorviVia", "src") });
             Assert.True(assets.Count > 100);
             using (var h = new Harness())
             {
