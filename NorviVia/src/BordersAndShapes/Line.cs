@@ -68,7 +68,7 @@ namespace NorviVia.BordersAndShapes
         {
         }
         public Line(Point start, float angle, float length, int width, LineStyle style, Color color)
-            : this(new Vector2((float)start.X, (float)start.Y), angle, length, width, style, color)
+            : this(new Vector2(start.X, start.Y), angle, length, width, style, color)
         {
         }
 

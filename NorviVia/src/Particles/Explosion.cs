@@ -47,7 +47,7 @@ namespace NorviVia.Particles
 
                 currentParticle.FrameCounter++;
 
-                float currentAge = (float)currentParticle.FrameCounter;
+                float currentAge = currentParticle.FrameCounter;
 
                 if (currentAge > currentParticle.MaxAge)
                 {

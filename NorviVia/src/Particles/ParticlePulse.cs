@@ -86,7 +86,7 @@ namespace NorviVia.Particles
                 Color color = particle.ModColor;
 
                 spriteBatch.Draw(texture, particle.Position * scale - offset, null,
-                                 particle.ModColor * (color.A / (float)255), 0.0f,
+                                 particle.ModColor * (color.A / 255f), 0.0f,
                                  new Vector2(250, 250), particle.Scaling * scale, SpriteEffects.None, 1f);
             }
             spriteBatch.End();

@@ -26,11 +26,11 @@ namespace NorviVia.Text
         public Vector2 PositionCenter { get { return new Vector2 (position.X + Width/2, position.Y + Height/2); } }
 
         public DrawableTexture2D(Texture2D texture)
-            :this(texture, new Vector2(0), (float)texture.Height, Color.White)
+            :this(texture, new Vector2(0), texture.Height, Color.White)
         {
         }
         public DrawableTexture2D(Texture2D texture, Vector2 position)
-            : this(texture, position, (float)texture.Height, Color.White)
+            : this(texture, position, texture.Height, Color.White)
         {
         }
         public DrawableTexture2D(Texture2D texture, Vector2 position, float height)

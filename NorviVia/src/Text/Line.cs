@@ -333,7 +333,7 @@ namespace NorviVia.Text
             {
                 // For example, a 100-wide line in a 300-wide box starts 100 in from the box's left
                 // edge.
-                float X = ((float)owner.Rectangle.Width - Width) / 2f;
+                float X = (owner.Rectangle.Width - Width) / 2f;
 
                 UpdatePositions(new Vector2(owner.Rectangle.X + X, Position.Y));
 
@@ -344,7 +344,7 @@ namespace NorviVia.Text
         {
             if (words.Count > 0)
             {
-                float X = (float)owner.Rectangle.Width - Width;
+                float X = owner.Rectangle.Width - Width;
 
                 UpdatePositions(new Vector2(owner.Rectangle.X + X, Position.Y));
             }

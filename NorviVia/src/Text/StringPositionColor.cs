@@ -81,7 +81,7 @@ namespace NorviVia.Text
         {
             // The colour is rebuilt as opaque and then multiplied by the original alpha, which
             // produces premultiplied alpha for SpriteBatch's default blending.
-            Color drawColor = new Color((int)color.R, (int)color.G, (int)color.B);
+            Color drawColor = new Color(color.R, color.G, color.B);
 
             // "[LF]" is a marker word that is never drawn, and the same check is used to spot a
             // line break.
