@@ -118,8 +118,8 @@ namespace BlastaRock
 
             // These texture packs are built only for the side effects of their constructors; the
             // instances are not kept.
-            ControllerTexturePack c = new ControllerTexturePack(Content);
-            KeyBoardTexturePack k = new KeyBoardTexturePack(Content);
+            new ControllerTexturePack(Content);
+            new KeyBoardTexturePack(Content);
 
             base.Initialize();
         }

@@ -186,7 +186,7 @@ namespace BlastaRock
                     // A piece gets base hit points times the parent scale over two: scale 1 gives
                     // 3, scale 0.5 gives 1. Pieces are built non-immune (timer 150), so they are
                     // live at once.
-                    rocks.Add(new Rock(CrystalColor(disallowedColors), asteroidTextures[roidIndex], rock.Position, r, rSpeed, vector, (int)((((float)baseHitpoints) * rock.Scale) / 2f), rock.Scale / 2, roidIndex, this, false));
+                    rocks.Add(new Rock(CrystalColor(disallowedColors), asteroidTextures[roidIndex], rock.Position, r, rSpeed, vector, (int)(baseHitpoints * rock.Scale / 2f), rock.Scale / 2, roidIndex, this, false));
                 }
             }
             // Every destroyed rock drops its crystal, whether or not it split.

@@ -41,7 +41,7 @@ namespace BlastaRock
        /// Holds the pending message box result so the callback can close it with
        /// Guide.EndShowMessageBox.
        /// </summary>
-       IAsyncResult r;
+       IAsyncResult messageBoxResult;
            
 
        //Constructor
@@ -262,9 +262,9 @@ namespace BlastaRock
                {
                    // Buttons: 0 overwrites, 1 loads, 2 cancels and is the default. A null result,
                    // when the box is dismissed, also goes back to the campaign menu.
-                   this.r = Guide.BeginShowMessageBox("Overwrite Save Game?" , "A Saved Game has been detected for this gamer\n If you continue, this game will be overwritten", new List<string>() { "Continue (Overwrite Existing Save)", "Load Game", "Cancel" }, 2, MessageBoxIcon.Warning, callback =>
+                   this.messageBoxResult = Guide.BeginShowMessageBox("Overwrite Save Game?" , "A Saved Game has been detected for this gamer\n If you continue, this game will be overwritten", new List<string>() { "Continue (Overwrite Existing Save)", "Load Game", "Cancel" }, 2, MessageBoxIcon.Warning, callback =>
                        {
-                           int? result = Guide.EndShowMessageBox(r);
+                           int? result = Guide.EndShowMessageBox(messageBoxResult);
                            if (result.HasValue)
                            {
                                int value = result.Value;

@@ -53,7 +53,7 @@ namespace BlastaRock
 			this.bulletTexture = content.Load<Texture2D>("Bullet");
 			// This is the pivot for drawing and rotation, at the texture centre. Integer division
 			// means a 5 px texture gives 2.
-			this.bulletOrigin = new Vector2((int)(bulletTexture.Width / 2), (int)(bulletTexture.Height / 2));
+			this.bulletOrigin = new Vector2(bulletTexture.Width / 2, bulletTexture.Height / 2);
 			this.bulletSize = bulletTexture.Width;
             this.bulletTexColors = Collisions.TextureTo2DArray(bulletTexture);
 			this.playerColors = new Color[2];
@@ -86,8 +86,7 @@ namespace BlastaRock
 			// a non-zero direction.
 			direction.Normalize();
 
-			Bullet temp = new Bullet(position, direction, playerID, bulletSize);
-			bulletsInPlay.Add(temp);
+			bulletsInPlay.Add(new Bullet(position, direction, playerID, bulletSize));
 			bulletFX.Play(0.25f, 0.0f, 0.0f);
         }
 
@@ -245,9 +244,9 @@ namespace BlastaRock
 				}
 			}
 
-            for (int bullet = 0; bullet < weaponsInPlay.Count; bullet++)
+            for (int i = 0; i < weaponsInPlay.Count; i++)
             {
-                weaponsInPlay[bullet].Update(rockManager);
+                weaponsInPlay[i].Update(rockManager);
             }
         }
 
@@ -370,20 +369,17 @@ namespace BlastaRock
         /// </summary>
         private void NewTimedMine(Player owner)
         {
-            TimedMine mine = new TimedMine(mineTexture, owner, DetonateMine);
-            weaponsInPlay.Add(mine);
+            weaponsInPlay.Add(new TimedMine(mineTexture, owner, DetonateMine));
         }
 
         private void NewProxMine(Player owner)
         {
-            ProxMine mine = new ProxMine(mineTexture, owner, DetonateMine);
-            weaponsInPlay.Add(mine);
+            weaponsInPlay.Add(new ProxMine(mineTexture, owner, DetonateMine));
         }
 
         private void NewHomingMine(Player owner)
         {
-            HomingMine mine = new HomingMine(mineTexture, owner, DetonateMine);
-            weaponsInPlay.Add(mine);
+            weaponsInPlay.Add(new HomingMine(mineTexture, owner, DetonateMine));
         }
 
         /// <summary>
@@ -391,43 +387,37 @@ namespace BlastaRock
         /// </summary>
         private void NewBeamLaser1(Vector2 direction, Player owner)
         {
-            BeamLaser l = new BeamLaser(4, particleEngine, direction, Color.HotPink, owner, this);
-            weaponsInPlay.Add(l);
+            weaponsInPlay.Add(new BeamLaser(4, particleEngine, direction, Color.HotPink, owner, this));
             laserFX.Play();
         }
 
         private void NewBeamLaser2(Vector2 direction, Player owner)
         {
-            BeamLaser l = new BeamLaser(8, particleEngine, direction, Color.Aqua, owner, this);
-            weaponsInPlay.Add(l);
+            weaponsInPlay.Add(new BeamLaser(8, particleEngine, direction, Color.Aqua, owner, this));
             laserFX.Play();
         }
 
         private void NewPulseLaser1(Vector2 direction, Player owner)
         {
-            PulseLaser l = new PulseLaser(4, particleEngine, direction, Color.HotPink, owner, this);
-            weaponsInPlay.Add(l);
+            weaponsInPlay.Add(new PulseLaser(4, particleEngine, direction, Color.HotPink, owner, this));
             laserFX.Play();
         }
 
         private void NewPulseLaser2(Vector2 direction, Player owner)
         {
-            PulseLaser l = new PulseLaser(8, particleEngine, direction, Color.Aqua, owner, this);
-            weaponsInPlay.Add(l);
+            weaponsInPlay.Add(new PulseLaser(8, particleEngine, direction, Color.Aqua, owner, this));
             laserFX.Play();
         }
 
         private void NewEliminator(Player owner)
         {
-            Eliminator p = new Eliminator(owner, particleEngine, this);
-            weaponsInPlay.Add(p);
+            weaponsInPlay.Add(new Eliminator(owner, particleEngine, this));
             ParticleEngine.explosionSoundEffect.Play();
         }
 
         private void NewDevastator(Player owner)
         {
-            Devastator p = new Devastator(owner, particleEngine, this);
-            weaponsInPlay.Add(p);            
+            weaponsInPlay.Add(new Devastator(owner, particleEngine, this));            
         }
 
         /// <summary>

@@ -498,7 +498,7 @@ namespace BlastaRock.Players
 		{
 			if (this.charges[3] > 0)
 			{
-				this.parentGame.Weapons.NewLaser(this.redSlotWeapon, this.position, new Vector2((float)Math.Sin((double)this.rotation), -(float)Math.Cos((double)this.rotation)), this);
+				this.parentGame.Weapons.NewLaser(this.redSlotWeapon, this.position, new Vector2((float)Math.Sin(this.rotation), -(float)Math.Cos(this.rotation)), this);
 				charges[3]--;
 				hud.UpdateCharges(this, 3);
 			}

@@ -573,7 +573,7 @@ namespace BlastaRock.Screens
         /// <param name="spriteBatch">Our Sprite Batch</param>
         public override void Draw(SpriteBatch spriteBatch)
         {
-            spriteBatch.Draw(backGroundTexture, new Rectangle(0,0,1280,720), Color.White);
+            spriteBatch.Draw(backGroundTexture, FullScreenRectangle, Color.White);
             craftEquipmentMenus[0].Draw(spriteBatch);
             // The second menu is drawn only once the second player exists.
             if (parentGame.Players.Players[1] != null)

@@ -275,14 +275,14 @@ namespace BlastaRock.Screens
                 }
                 else
                 {
-                    float p1, p2;   // Keeps track of the distance between players in their respective dimensions
+                    float distanceX, distanceY;   // Keeps track of the distance between players in their respective dimensions
 
-                    p1 = (float)Math.Abs(playerManager.Players[0].Position.X - playerManager.Players[1].Position.X);
-                    p2 = (float)Math.Abs(playerManager.Players[0].Position.Y - playerManager.Players[1].Position.Y);
+                    distanceX = Math.Abs(playerManager.Players[0].Position.X - playerManager.Players[1].Position.X);
+                    distanceY = Math.Abs(playerManager.Players[0].Position.Y - playerManager.Players[1].Position.Y);
 
                     // 768x432 is 60% of the screen; players closer than that share a normal view,
                     // otherwise the view zooms out.
-                    if (p1 < 768 && p2 < 432) // Screen at normal zoom
+                    if (distanceX < 768 && distanceY < 432) // Screen at normal zoom
                     {
                         tempVector = RGSMath.MidPoint(playerManager.Players[0].Position, playerManager.Players[1].Position);
 
@@ -300,20 +300,20 @@ namespace BlastaRock.Screens
                     }
                     else
                     {
-                        float t1, t2;
+                        float scaleX, scaleY;
 
                         // Zoom that would squeeze the players' gap into 768x432; the smaller
                         // factor wins so both axes fit. E.g. gaps 1536 and 400 give 0.5.
-                        t1 = 768f / p1;
-                        t2 = 432f / p2;
+                        scaleX = 768f / distanceX;
+                        scaleY = 432f / distanceY;
 
-                        if (t1 < t2)
+                        if (scaleX < scaleY)
                         {
-                            screenScale = t1;
+                            screenScale = scaleX;
                         }
                         else
                         {
-                            screenScale = t2;
+                            screenScale = scaleY;
                         }
 
                         if (screenScale > 1) screenScale = 1;
@@ -321,7 +321,7 @@ namespace BlastaRock.Screens
                         // the 1280x720 screen.
                         if (screenScale < .5) screenScale = .5f;
 
-                        float t3 = 1 / screenScale;
+                        float inverseScale = 1 / screenScale;
 
                         // Midpoint is scaled into screen space, and the same screen-space 512/288
                         // as at normal zoom is subtracted.
@@ -333,8 +333,8 @@ namespace BlastaRock.Screens
                         screenOffset = tempVector;
 
                         // At scale 0.5 the visible world area is 2560x1440.
-                        visibleScreenArea.Height = (int)(720 * t3);
-                        visibleScreenArea.Width = (int)(1280 * t3);
+                        visibleScreenArea.Height = (int)(FullScreenRectangle.Height * inverseScale);
+                        visibleScreenArea.Width = (int)(FullScreenRectangle.Width * inverseScale);
                     }
                 }
 

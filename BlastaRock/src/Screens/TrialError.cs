@@ -61,9 +61,7 @@ namespace BlastaRock.Screens
 
         public override void Draw(Microsoft.Xna.Framework.Graphics.SpriteBatch spriteBatch)
         {
-            // Drawn at a fixed 1280x720, so the background assumes that back-buffer size rather
-            // than following FullScreenRectangle.
-            spriteBatch.Draw(backGround, new Rectangle(0, 0, 1280, 720), Color.White);
+            spriteBatch.Draw(backGround, FullScreenRectangle, Color.White);
 
             title.Draw(spriteBatch);
             price.Draw(spriteBatch);

@@ -27,7 +27,7 @@ namespace BlastaRock.Weapons
 		{
 			this.Position = position;
 			this.PlayerID = PlayerID;
-			this.Velocity = direction * 10;
+			this.Velocity = direction * WeaponManager.BulletVelocity;
 
 			this.Rotation = RGSMath.TurnToFace(new Vector2(direction.X, -direction.Y));
 			int x = (int)(position.X - (size / 2f));

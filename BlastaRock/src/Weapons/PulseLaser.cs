@@ -43,7 +43,7 @@ namespace BlastaRock.Weapons
             // Per-update movement, added to both the position and the collision box.
             float speed = 16.11111f;
 
-            this.velocity = direction * (float)speed;
+            this.velocity = direction * speed;
 
             particleEngine.NewParticlePulse(this.startPosition, direction, 3000f, 150f, 180f, 100, color);
         }
